@@ -1,0 +1,5 @@
+public enum AdMockupStyle
+{
+	DARK = 0,
+	LIGHT = 1
+}

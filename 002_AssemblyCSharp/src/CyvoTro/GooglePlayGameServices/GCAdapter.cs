@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace CyvoTro.GooglePlayGameServices
+{
+    public class GCAdapter : MonoBehaviour
+    {
+    }
+}

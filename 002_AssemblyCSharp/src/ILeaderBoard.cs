@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+public interface ILeaderBoard
+{
+	
+IList<PlayerDatabase> playerDatabase {
+		get ;
+		set;
+	}	
+}

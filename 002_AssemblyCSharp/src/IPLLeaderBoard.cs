@@ -1,0 +1,5 @@
+public interface IPLLeaderBoard
+{
+	void GetIPlLeaderBoard();
+
+}

@@ -1,0 +1,20 @@
+/**
+ * This is the interface for pulling the data from the facebook
+ */
+public interface IPullFacebookData
+{
+	
+	void LoginSuccess();
+	
+	
+	void ReauthSuccess();
+	
+	
+	bool IsSessionValid();
+	
+	bool IsPermission(string[] permission);
+	
+	void Request ( string a, FacebookDataReciever.TypeOFRequest t);
+	
+	void GetLeaderBoard(string fbappid);
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+/**
+ * This is the interface if any user get the reward 
+ */
+public interface IReward
+{
+		 int RewardCoins
+		{
+			get;
+			set;
+		}
+	
+	
+		 string RewardDescription 
+		{
+			get;
+			set;
+		}
+		 string RewardName
+		{
+			get;
+			set;
+		}
+	
+		 Texture2D RewardPic
+		{
+			set;
+			get;
+		}
+	
+		 string ServerAddress0fRewardImage 
+		{
+			get;
+			set;
+		}
+	
+		 string RewardUserName
+		{
+			get;
+			set;
+		}
+	
+		 string DaysLefttoGetReward
+		{
+			get;
+			set;
+		}
+}

@@ -1,0 +1,7 @@
+using System;
+
+namespace LitJson
+{
+	public delegate TValue ImporterFunc<TJson,TValue>  (TJson input);
+    internal delegate Object ImporterFunc(Object input);
+}
