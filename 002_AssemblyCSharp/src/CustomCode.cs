@@ -2,8 +2,6 @@ using System;
 using SimpleJSON;
 using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.customcode;
-using WeldabexGames.Schema;
-using Calvetix.Sim.Biz;
 
 
 public class CustomCode

@@ -799,10 +799,9 @@ public class DataFetcher : App42API
             }
         }
         /// <summary>
-        /// Clears the "W"-prefixed saved match state used by the weekly tournament.
+        /// Clears the saved match state under a mode prefix; "W", the weekly tournament, by default.
         /// </summary>
-        public void WeeklyReset() {
-            string TourneyVariableSaveIndicator = "W";
+        public void WeeklyReset(string TourneyVariableSaveIndicator = "W") {
             PlayerPrefs.SetInt(TourneyVariableSaveIndicator + "CurrentMatchRuns", 0);
             PlayerPrefs.SetInt(TourneyVariableSaveIndicator + "CurrentMatchRunsSET", 0);
             PlayerPrefs.SetInt(TourneyVariableSaveIndicator + "TargetRuns", 0);

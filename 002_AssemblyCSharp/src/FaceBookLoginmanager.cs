@@ -103,7 +103,7 @@ public class FaceBookLoginmanager
            	 	// are reset before it is cleared below.
            	 	if(PlayerPrefs.GetString("ServerLoginCredit")=="yes")
 				{
-                        PlayerPrefs.SetInt("W_isShowGameSaveDataPopup", 0);
+                        PlayerPrefs.SetInt("WisShowGameSaveDataPopup", 0);
                         PlayerPrefs.SetInt("QisShowGameSaveDataPopup", 0);
                         PlayerPrefs.SetInt("TisShowGameSaveDataPopup", 0);
                         PlayerPrefs.SetInt("HisShowGameSaveDataPopup", 0);

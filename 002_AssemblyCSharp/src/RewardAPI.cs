@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System;
-using WeldabexGames.Schema;
 using com.shephertz.app42.paas.sdk.csharp;
 using System.Security.Cryptography;
 using com.shephertz.app42.paas.sdk.csharp.upload;
-using Calvetix.Sim.Biz;
 
 
 

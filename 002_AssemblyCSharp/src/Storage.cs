@@ -1,5 +1,6 @@
 using UnityEngine;
 
+namespace Pokkt {
 public class Storage {
 	/// <summary>
 	/// Static, so every Storage instance shares one flag, which starts false.
@@ -17,4 +18,5 @@ public class Storage {
 	public static bool getAutoCaching(){	
 		return Storage.autoCaching;
 	}
+}
 }

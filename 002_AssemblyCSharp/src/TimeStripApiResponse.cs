@@ -6,7 +6,7 @@ using System.Collections;
 
 
 
-public class TimeStripApiResponse : SYRENIXCallBack
+public class TimeStripApiResponse : XTPLCallBack
 {
 
     /// <summary>

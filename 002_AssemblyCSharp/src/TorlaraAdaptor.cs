@@ -12,7 +12,10 @@ public class TorlaraAdaptor : MonoBehaviour
 
         // Console output is enabled before Init so any messages Init emits are shown.
         Torlara.Console.Enable();
-        TorlaraSDK.Init("YOUR_TORLARA_APP_ID");
+        Torlara.Events.OnCampaignFetched += HandleOnCampaignFetch;
+        Torlara.Events.OnCampaignNotAvailable += HandleOnTorlaraCampaignNotAvailable;
+        Torlara.Events.OnAdCached += HandleOnTorlaraAdLoaded;
+        SDK.InitForAndroid("YOUR_TORLARA_APP_ID");
 
         Debug.Log("Obsaza: " + Application.persistentDataPath);
     }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using com.shephertz.app42.paas.sdk.csharp;	
 using com.shephertz.app42.paas.sdk.csharp.user;
-using WeldabexGames.Schema;
 using AssemblyCSharp;
 
 public class UpdateUserProfile:App42API {

@@ -167,7 +167,7 @@ public class UserIplTotalRunsScored : App42CallBack
 							playerDataForIpl.previousDayRegisteredTeam = jsonObject.GetObject("previousDayRegisteredTeam") as string;
 
 
-						    playerDataForIpl.isUserGetReward = bool.TryParse(jsonObject.GetObject("isUserGetReward") as string, out flag) ? true : false;
+						    playerDataForIpl.isUserGetReward = bool.TryParse(jsonObject.GetObject("isUserGetReward") as string, out flag) ? flag : false;
 							
 						    // Reparses isPlayedCurrentT20 with the parsed value, replacing the
 						    // earlier line that stored only whether parsing succeeded.

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.user;
-using Uniject;
 namespace AssemblyCSharp
 {
 	public class UserResponse : App42CallBack

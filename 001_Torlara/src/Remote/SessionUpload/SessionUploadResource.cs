@@ -36,7 +36,7 @@ namespace Torlara.Remote.SessionUpload{
 		}
 
 		private void UploadSession(string json){
-			executor.UploadSession(json, HandleOnUploadSession);
+			new SessionUploadExecutor(executor).UploadSession(json, HandleOnUploadSession);
 		}
 
 		private void HandleOnUploadSession(SessionUploadResponse response){

@@ -92,6 +92,7 @@ namespace Torlara.Runtime.Caching
         IEnumerator Updater(float frequency) {
             float duration = 1 / frequency;
             while (true) {
+                if (requestedIDs.Count != 0 && cachables[requestedIDs[0]-1].IsCached) requestedIDs.RemoveAt(0);
                 // Only the head of the queue is considered; a new load starts only when that ad is
                 // neither cached nor already loading, which keeps loads one at a time.
                 if (requestedIDs.Count != 0 && !cachables[requestedIDs[0]-1].IsCached && !cachables[requestedIDs[0]-1].IsCaching) {

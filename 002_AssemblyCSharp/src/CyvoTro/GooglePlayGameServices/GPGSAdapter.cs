@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using GooglePlayGames;
-using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
 
 
 namespace CyvoTro.GooglePlayGameServices

@@ -118,17 +118,17 @@ namespace CyvoTro.InApp
 			case Purchase.Items.COINS_1000:
 				GameManager.SharedInstance.Total_Coins=GameManager.SharedInstance.Total_Coins+1000;
 				PlayerPrefs.SetInt("Initial_coin",GameManager.SharedInstance.Total_Coins);
-				FlurryIntegration.SharedInstance.LogEventsFlurry("" +ANALYTICS_EVENTS.COINS_PURCHASE_1000);
+				FlurryIntegration.SharedInstance.LogEventsFlurry("" +FLURRY_EVENTS.COINS_PURCHASE_1000);
 				break;
 			case Purchase.Items.COINS_5000:
 				GameManager.SharedInstance.Total_Coins=GameManager.SharedInstance.Total_Coins+5000;
 				PlayerPrefs.SetInt("Initial_coin",GameManager.SharedInstance.Total_Coins);
-				FlurryIntegration.SharedInstance.LogEventsFlurry("" +ANALYTICS_EVENTS.COINS_PURCHASE_5000);	
+				FlurryIntegration.SharedInstance.LogEventsFlurry("" +FLURRY_EVENTS.COINS_PURCHASE_5000);	
 				break;
 			case Purchase.Items.COINS_10000:
 				GameManager.SharedInstance.Total_Coins=GameManager.SharedInstance.Total_Coins+10000;
 				PlayerPrefs.SetInt("Initial_coin",GameManager.SharedInstance.Total_Coins);
-				FlurryIntegration.SharedInstance.LogEventsFlurry("" +ANALYTICS_EVENTS.COINS_PURCHASE_10000);		
+				FlurryIntegration.SharedInstance.LogEventsFlurry("" +FLURRY_EVENTS.COINS_PURCHASE_10000);		
 				break;
 			}
 			GameManager.SharedInstance.Total_Coins=PlayerPrefs.GetInt("Initial_coin");

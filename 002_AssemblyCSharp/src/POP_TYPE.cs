@@ -1,0 +1,13 @@
+/// <summary>
+/// The popup to show; GameManager.currentPopUp holds it.
+/// </summary>
+public enum POP_TYPE
+{
+	NONE,
+	USERNAMEALREADYEXIST,
+	ISSUEINFBCONNECTIVITY,
+	ISSUEWITHLOGINWITHSERVER,
+	NONETWORK,
+	ALREADY_EXIST_USER,
+	USERNOTAUTHENTIATION
+}

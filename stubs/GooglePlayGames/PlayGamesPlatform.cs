@@ -1,0 +1,24 @@
+// Stand-in for the Google Play Games plugin's PlayGamesPlatform: the social platform Activate installs as
+// Social.Active; sign-in answers through the engine's main loop, the UIs show nothing, reports are logged.
+using System;
+using UnityEngine;
+using UnityEngine.SocialPlatforms;
+
+namespace GooglePlayGames
+{
+	public class PlayGamesPlatform : ISocialPlatform
+	{
+		public static PlayGamesPlatform Activate()
+		{
+			PlayGamesPlatform platform = new PlayGamesPlatform();
+			Social.Active = platform;
+			return platform;
+		}
+
+		public void SignOut() { Debug.Log("PlayGamesPlatform stand-in: SignOut"); }
+
+		public void ShowLeaderboardUI(string leaderboardId) { Debug.Log("PlayGamesPlatform stand-in: ShowLeaderboardUI " + leaderboardId); }
+
+		public void SetDefaultLeaderboardForUI(string leaderboardId) { Debug.Log("PlayGamesPlatform stand-in: SetDefaultLeaderboardForUI " + leaderboardId); }
+	}
+}

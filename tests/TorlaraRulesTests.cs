@@ -1,0 +1,263 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Torlara;
+using Torlara.DataAccess;
+using Torlara.Domain.Ads;
+using Torlara.NetSpeedTestTools;
+using Torlara.Remote.SessionUpload;
+using Torlara.Runtime.Caching;
+using Torlara.Runtime.Display;
+using Torlara.Runtime.Display.Data;
+using Torlara.Runtime.Info;
+using Torlara.Utils;
+using UnityEngine.StandIn;
+using Xunit;
+
+// The rules the Torlara jobs rest on, run through the SDK's own classes.
+[Collection("Engine")]
+public class TorlaraRulesTests : TorlaraTestBase
+{
+    static string HermesReply(string totalImages, params string[] images)
+    {
+        return "{\"success\":true,\"serverDate\":\"" + Now + "\",\"message\":\"spring\",\"total_images\":" + totalImages +
+            ",\"images\":[" + string.Join(",", images.Select(i => "{\"image\":\"http://ads.example/img/" + i + "\"}")) + "]}";
+    }
+
+    [Fact]
+    public void CampaignFromHermesReply()
+    {
+        long now = Now;
+        Campaign campaign = Campaign.CreateFromJSONResponse(HermesReply("\"2\"", AdName(2, 3, now - 1000, now + 60000), AdName(1, 2, now - 1000, now + 60000)));
+        campaign.CheckForInconsistencies();
+
+        Assert.Equal(2, campaign.AdCount);
+        Assert.Equal(5, campaign.FrequencyCap);
+        Assert.Equal(new[] { 1, 2 }, campaign.Ads.Select(ad => ad.ID));
+        Assert.Equal("http://ads.example/img/" + AdName(1, 2, now - 1000, now + 60000), campaign.Ads[0].ServerPath);
+        Assert.False(campaign.DetermineIfExpired());
+        Assert.Equal("spring", File.ReadAllText(LocalPaths.prophetDirectory + "campaign.txt"));
+        Assert.True(File.Exists(LocalPaths.berkleyPath));
+        // total_images must be quoted, and must match the images.
+        Assert.ThrowsAny<Exception>(() => Campaign.CreateFromJSONResponse(HermesReply("2", AdName(1, 2, now, now))));
+        Assert.ThrowsAny<Exception>(() => Campaign.CreateFromJSONResponse(HermesReply("\"2\"", AdName(1, 2, now, now))));
+    }
+
+    [Fact]
+    public void CampaignFromStoredFiles()
+    {
+        Assert.True(Campaign.CreateFromStoredFiles().IsEmpty);
+
+        long now = Now;
+        StoreAd(2, 4, now - 1000, now - 500);
+        StoreAd(1, 1, now - 1000, now + 60000);
+        File.WriteAllText(LocalPaths.hermesDirectory + "notes.txt", "not an ad");
+        Campaign campaign = Campaign.CreateFromStoredFiles();
+        campaign.CheckForInconsistencies();
+
+        Assert.Equal(2, campaign.AdCount);
+        Assert.Equal(5, campaign.FrequencyCap);
+        Assert.Equal("offlineStoredCampaignFound", campaign.Message);
+        Assert.True(campaign.Ads[0].IsDownloaded);
+        Assert.True(campaign.DetermineIfExpired());
+    }
+
+    // Impressions of today cut the cap (never below 0); a file of an earlier day is deleted.
+    [Theory]
+    [InlineData(0, 2, 3, true)]
+    [InlineData(0, 7, 0, true)]
+    [InlineData(1, 2, 5, false)]
+    public void CheckForInconsistenciesAppliesTodaysImpressions(int daysAgo, int shown, int cap, bool kept)
+    {
+        long now = Now;
+        StoreAd(1, 5, now - 1000, now + 60000);
+        WriteImpressions("offlineStoredCampaignFound", now - daysAgo * 86400000L, shown);
+        Campaign campaign = Campaign.CreateFromStoredFiles();
+        campaign.CheckForInconsistencies();
+
+        Assert.Equal(cap, campaign.FrequencyCap);
+        Assert.Equal(kept, File.Exists(LocalPaths.prophetDirectory + "offlineStoredCampaignFound.txt"));
+    }
+
+    // The buffer holds cap x 10 s; running out raises the event. Impressions add up per day, keeping the
+    // day's first stamp, and cut the next campaign's cap until none is left.
+    [Fact]
+    public void ImpressionBufferRunsOutAndImpressionsAddUpPerDay()
+    {
+        SDK.SetSDKState(SDK.SDKState.Terminated);
+        int consumed = 0;
+        Campaign.Events.ImpressionsFullyConsumedForIDHandler onConsumed = () => consumed++;
+        Campaign.Events.OnImpressionsFullyConsumed += onConsumed;
+        try
+        {
+            long now = Now;
+            StoreAd(1, 3, now - 1000, now + 60000);
+            string path = LocalPaths.prophetDirectory + "offlineStoredCampaignFound.txt";
+
+            Campaign first = Campaign.CreateFromStoredFiles();
+            first.CheckForInconsistencies();
+            first.CreateRuntimeObjects();
+            first.ConsumeCampaign(12);
+            first.SaveImpressions();
+            Assert.Equal(0, consumed);
+            Assert.Contains("\"impressionsShown\":1", File.ReadAllText(path));
+            string stamp = new JSONObject(File.ReadAllText(path))["dateOfImpressions"].ToString();
+
+            Campaign second = Campaign.CreateFromStoredFiles();
+            second.CheckForInconsistencies();
+            Assert.Equal(2, second.FrequencyCap);
+            second.CreateRuntimeObjects();
+            second.ConsumeCampaign(15);
+            Assert.Equal(0, consumed);
+            second.ConsumeCampaign(6);
+            Assert.Equal(1, consumed);
+            second.SaveImpressions();
+            Assert.Contains("\"impressionsShown\":3", File.ReadAllText(path));
+            Assert.Equal(stamp, new JSONObject(File.ReadAllText(path))["dateOfImpressions"].ToString());
+
+            Campaign third = Campaign.CreateFromStoredFiles();
+            third.CheckForInconsistencies();
+            Assert.Equal(0, third.FrequencyCap);
+        }
+        finally { Campaign.Events.OnImpressionsFullyConsumed -= onConsumed; }
+    }
+
+    // Five runs by default; here two results are averaged, and the test gives up after its allowed failures.
+    [Fact]
+    public void SpeedTestAveragesItsResultsAndCountsFailures()
+    {
+        NetSpeedTestResultValues sum = NetSpeedTestResultValues.EmptyValues() + NetSpeedTestResultValues.Success(1, 8, 8) + NetSpeedTestResultValues.Success(3, 12, 12);
+        NetSpeedTestResultValues average = sum / 2;
+        Assert.True(average.success);
+        Assert.Equal(10f, average.speedInMbps);
+        Assert.Equal(2f, average.timeTaken);
+        Assert.False((sum + NetSpeedTestResultValues.FailureValues()).success);
+
+        Func<NetSpeedTestOptions, NetSpeedTestResultValues> runSpeedTest = options =>
+        {
+            NetSpeedTestResultValues delivered = null;
+            new NetSpeedTestResource().RunSpeedTest(options, new SpeedTestResult { resultValues = r => delivered = r });
+            Assert.True(Engine.RunUntil(() => delivered != null, 5));
+            return delivered;
+        };
+        Online();
+        NetSpeedTestResultValues result = runSpeedTest(new NetSpeedTestOptions("http://speed.example/file", 1, 2, 3));
+        Assert.True(result.success);
+        Assert.True(result.speedInMbps > 0);
+        Assert.Equal(2, server.Requests.Count(r => r == "GET http://speed.example/file"));
+
+        // A proxy that answers every request with an error: 2 failures allowed + 3 results required = 5 tries.
+        int tries = 0;
+        TcpListener failing = new TcpListener(IPAddress.Loopback, 0);
+        failing.Start();
+        Thread answer = new Thread(() =>
+        {
+            try
+            {
+                while (true)
+                    using (TcpClient client = failing.AcceptTcpClient())
+                    {
+                        Interlocked.Increment(ref tries);
+                        byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 500 Error\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                        client.GetStream().Write(reply, 0, reply.Length);
+                    }
+            }
+            catch (Exception) { }
+        }) { IsBackground = true };
+        answer.Start();
+        try
+        {
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)failing.LocalEndpoint).Port);
+            result = runSpeedTest(new NetSpeedTestOptions("http://speed.example/file", 2, 3, 3));
+            Assert.False(result.success);
+            Assert.Equal(5, tries);
+        }
+        finally { failing.Stop(); }
+    }
+
+    // A display and a download both ask for ad 1: the queue drops the cached head and goes on to ad 2.
+    [Fact]
+    public void CacheQueueMovesPastAnAdAlreadyCached()
+    {
+        long now = Now;
+        StoreAd(1, 1, now - 1000, now + 60000);
+        StoreAd(2, 1, now - 1000, now + 60000);
+        Campaign campaign = Campaign.CreateFromStoredFiles();
+        campaign.CheckForInconsistencies();
+        Cache cache = new Cache();
+        campaign.InjectCache(cache);
+
+        cache.RequestCachingForID(1);
+        cache.HandleOnAdImageDownloaded(0);
+        cache.HandleOnAdImageDownloaded(1);
+
+        Assert.True(Engine.RunUntil(() => cache.IsAdCachedForID(2), 3));
+        Assert.Equal(new[] { 1, 2 }, cached);
+    }
+
+    // Several sessions go one after another, each once, and the handler hears once.
+    [Fact]
+    public void SessionUploadSendsEachSessionOnce()
+    {
+        Online();
+        int done = 0;
+        SessionUploadResponse.Scenario outcome = SessionUploadResponse.Scenario.Timeout;
+        new SessionUploadResource().UploadSessionJSONs(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, r => { outcome = r.GetScenario(); done++; });
+
+        Assert.True(Engine.RunUntil(() => done > 0 && server.SessionCount == 3, 5));
+        Engine.RunFrames(5);
+        Assert.Equal(1, done);
+        Assert.Equal(SessionUploadResponse.Scenario.Success, outcome);
+        Assert.Equal(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, server.Sessions);
+    }
+
+    [Fact]
+    public void BackupIsReadAndCleared()
+    {
+        Assert.Equal(BackupReadResultScenario.FileNotFound, LocalData.ReadBackup().resultScenario);
+        LocalData.WriteSessionJSON("{\"a\":1}");
+        LocalData.WriteSessionJSON("{\"b\":2}");
+
+        BackupReadResult read = LocalData.ReadBackup();
+        Assert.Equal(BackupReadResultScenario.FileParsingSuccess, read.resultScenario);
+        Assert.Equal(new[] { "{\"a\":1}", "{\"b\":2}", "" }, read.content);
+
+        LocalData.ClearBackup();
+        Assert.Equal(BackupReadResultScenario.FileNotFound, LocalData.ReadBackup().resultScenario);
+    }
+
+    // A level is kept only when a display showed an ad; a display's latest report counts, copied when made.
+    [Fact]
+    public void SessionKeepsTheLevelsThatShowedAds()
+    {
+        ASession session = new AndroidSession(GameID);
+        DisplayViewershipSet set = new DisplayViewershipSet();
+        set.AddViewership(new DisplayViewership(0, null));
+        set.GetCurrentViewership().IncrementDuration(4);
+        AdDisplay.Events.AdDisplayDeactivated(set);
+        session.PullLevelStats();
+        Assert.Equal(0, session.GetLevelCount());
+
+        DisplayViewership ad = new DisplayViewership(0, "spring", null);
+        set.AddViewership(ad);
+        ad.IncrementDuration(1);
+        AdDisplay.Events.AdDisplayDeactivated(set);
+        ad.IncrementDuration(2);
+        AdDisplay.Events.AdDisplayDeactivated(set);
+        ad.IncrementDuration(50);
+        Torlara.Runtime.LifecycleHelper.Events.LevelLoaded(3);
+        session.PullLevelStats();
+
+        Assert.Equal(1, session.GetLevelCount());
+        string json = session.GetAsJSON();
+        Assert.DoesNotContain("\n", json);
+        JSONObject level = new JSONObject(json)["levels"][0];
+        Assert.Equal("0", level["level"].ToString());
+        Assert.Equal("[{\"adIndex\":0,\"viewerships\":[{\"campaignID\":\"devAssignedTexture\",\"duration\":4},{\"campaignID\":\"spring\",\"duration\":3}]}]",
+            level["displays"].ToString());
+    }
+}
