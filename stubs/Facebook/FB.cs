@@ -18,13 +18,14 @@ public static class FB
 		Deliver(() => { if (onInitComplete != null) onInitComplete(); });
 	}
 
-	// A cancel leaves IsLoggedIn false with no error; no stand-in user is an error.
+	// A cancel leaves the player logged out with no error; no stand-in user is an error.
 	public static void Login(string scope, Action<FBResult> callback)
 	{
 		FBResult result;
-		if (StandIn.TakeCancel())
+		if (StandIn.TakeCancel()) {
+			loggedIn = false;
 			result = new FBResult("{\"cancelled\":true}");
-		else if (string.IsNullOrEmpty(StandIn.UserId))
+		} else if (string.IsNullOrEmpty(StandIn.UserId))
 			result = new FBResult("", "No Facebook account on this device");
 		else {
 			loggedIn = true;

@@ -27,12 +27,13 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return activeSelfFlag; } }
 
-		public bool activeInHierarchy
+		internal bool activeInHierarchy
 		{
 			get { return activeSelfFlag && !destroyed && (_transform.parentT == null || _transform.parentT.go.activeInHierarchy); }
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
+		public Component AddComponent(System.Type componentType) { return Engine.AddComponent(this, componentType); }
 
 		public T GetComponent<T>()
 		{
