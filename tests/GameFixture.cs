@@ -31,7 +31,7 @@ public class GameFixture
 		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port);
 		probe.Stop();
 		GameManager.currentPopUp = POP_TYPE.NONE;
-		GameManager.isTryToConnectServer = false;
+		GameManager.isTryToConnectServer = GameManager.issavedata = false;
 		Manager = new GameObject("GameManager").AddComponent<GameManager>();
 		Picker = new GameObject("PhotoPicker").AddComponent<PhotoPicker>();
 		Loading = new GameObject("IGameLoading").AddComponent<IGameLoading>();

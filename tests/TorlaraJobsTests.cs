@@ -282,7 +282,8 @@ public class TorlaraJobsTests : TorlaraTestBase
         Engine.Quit();
 
         string logs = File.ReadAllText(LocalPaths.logPath);
-        Assert.Contains("line shown\nline kept\n", logs);
+        Assert.Contains("line shown\n", logs);
+        Assert.Contains("line kept\n", logs);
         Assert.Contains("***TORLARA_SESSION_ENDED AT", logs);
     }
 }

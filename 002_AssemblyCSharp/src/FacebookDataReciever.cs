@@ -110,9 +110,9 @@ public class FacebookDataReciever : IPullFacebookData {
 
 		///-----Get my score
 		string groupPath = "me/scores";
-		GameManager.SharedInstance.GetFbDataformServer();
-
 		Request(groupPath, TypeOFRequest.MYSCORE);
+
+		GameManager.SharedInstance.GetFbDataformServer();
 
 	}
 
