@@ -203,7 +203,8 @@ public class GameManager : MonoBehaviour
 		daily.Add("IPLBallsTypeListCount", PlayerPrefs.GetInt("IPLBallsTypeList.Count").ToString());
 		daily.Add("isTodayMatchLogin", PlayerPrefs.GetInt("isTodayMatchLogin").ToString());
 		daily.Add("iplPowerUps", PlayerPrefs.GetInt("IPLTotal_PowerUp").ToString());
-		new SaveData(sp, JsonMapper.ToJson(daily), DATABASE, DailyIPLCollection).Tosavedata();
+		// Delete then insert: Tosavedata's one-insert guard stays free for a new season total.
+		new SaveData(sp, JsonMapper.ToJson(daily), DATABASE, DailyIPLCollection).DeletePlayerData();
 
 		Dictionary<string, string> season = new Dictionary<string, string>();
 		season.Add("id", PlayerId);
