@@ -49,6 +49,14 @@ public static class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
+	// The handlers of a scene that is gone (Prime31.StandIn.Reset).
+	internal static void Unsubscribe()
+	{
+		billingSupportedEvent = null; billingNotSupportedEvent = null; queryInventorySucceededEvent = null; queryInventoryFailedEvent = null;
+		purchaseCompleteAwaitingVerificationEvent = null; purchaseSucceededEvent = null; purchaseFailedEvent = null;
+		consumePurchaseSucceededEvent = null; consumePurchaseFailedEvent = null;
+	}
+
 	// The events the stand-in raises, delivered on the engine's main loop to the handlers there then.
 	internal static Action<GooglePurchase> purchaseSucceeded { get { return purchaseSucceededEvent; } }
 	internal static Action<string> purchaseFailed { get { return purchaseFailedEvent; } }
@@ -88,11 +96,13 @@ namespace Prime31
 
 		public static void MarkPaid(string sku) { paid.Add(sku); }
 
-		// Drops every unused mark and every owned, unconsumed purchase.
+		// Drops every unused mark, every owned, unconsumed purchase and every handler subscribed so far (a new
+		// scene's components subscribe again).
 		public static void Reset()
 		{
 			paid.Clear();
 			GoogleIAB.Reset();
+			GoogleIABManager.Unsubscribe();
 		}
 
 		internal static bool TakePaid(string sku) { return paid.Remove(sku); }

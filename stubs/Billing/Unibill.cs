@@ -87,6 +87,12 @@ public static class Unibiller
 		UnityEngine.StandIn.Engine.Post(() => { if (onTransactionsRestored != null) onTransactionsRestored(true); });
 	}
 
+	// The handlers of a scene that is gone (Unibill.StandIn.Reset).
+	internal static void Unsubscribe()
+	{
+		onBillerReady = null; onTransactionsRestored = null; onPurchaseFailed = null; onPurchaseCompleteEvent = null; onPurchaseDeferred = null;
+	}
+
 	public static int GetPurchaseCount(PurchasableItem item)
 	{
 		int count;
@@ -127,8 +133,12 @@ namespace Unibill
 
 		public static void MarkPaid(string idOrName) { paid.Add(idOrName); }
 
-		// Drops every unused mark.
-		public static void Reset() { paid.Clear(); }
+		// Drops every unused mark and every handler subscribed so far (a new scene's components subscribe again).
+		public static void Reset()
+		{
+			paid.Clear();
+			Unibiller.Unsubscribe();
+		}
 
 		internal static bool TakePaid(PurchasableItem item)
 		{
