@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using com.shephertz.app42.paas.sdk.csharp.StandIn;
 using UnityEngine;
 using UnityEngine.StandIn;
@@ -26,10 +24,7 @@ public class GameFixture
 		App42StandIn.Reset();
 		Facebook.StandIn.Reset();
 		// Downloads the game starts (Facebook pictures and the like) fail at once instead of leaving the machine.
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port);
-		probe.Stop();
+		TorlaraTestBase.Offline();
 		GameManager.currentPopUp = POP_TYPE.NONE;
 		GameManager.isTryToConnectServer = GameManager.issavedata = false;
 		Manager = new GameObject("GameManager").AddComponent<GameManager>();

@@ -59,7 +59,7 @@ public abstract class TorlaraTestBase : IDisposable
     }
 
     // A proxy port where nothing listens: every request fails at once.
-    protected static void Offline()
+    internal static void Offline()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
