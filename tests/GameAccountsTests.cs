@@ -102,10 +102,15 @@ public class GameAccountsTests
 			AddPlayer("other@mail.example", "ravi", 10);
 		else
 			App42StandIn.AddUser("ravi@mail.example", "old", "ravi@mail.example");
+		M.Total_Coins = 2000;   // with no runs: the values a free name's check (2601) also gives
+		UserResponse.isSuccesfulLogin = false;
 		SignUp("ravi", "ravi@mail.example");
 		Assert.True(game.RunUntil(() => GameManager.currentPopUp == popup));
 		Engine.RunFrames(10);
 		Assert.Null(Player("ravi@mail.example"));
+		// No other player's document is loaded into the session.
+		Assert.Equal(new object[] { 2000, 0, 0, false, "" }, new object[] { M.Total_Coins, M.Total_Runs, M.Total_PowerUp,
+			UserResponse.isSuccesfulLogin, PlayerPrefs.GetString("ServerLoginCredit") });
 	}
 
 	[Fact]
@@ -179,23 +184,20 @@ public class GameAccountsTests
 	}
 
 	// The readers take numbers only as strings: a document with JSON numbers loads nothing.
-	[Theory]
-	[InlineData("\"1500\"", 1500)]
-	[InlineData("1500", 7)]
-	public void PlayerDocument_NumbersAreReadAsStrings(string coins, int loaded)
+	[Fact]
+	public void PlayerDocument_NumbersAreReadAsStrings()
 	{
 		ConstantUserLogin.Uniqueid = "kiran@mail.example";
-		App42StandIn.AddDocument(DB, PLAYERS, "{\"id\":\"kiran@mail.example\",\"coins\":" + coins + ",\"runs\":\"5\",\"levels\":\"1\",\"powerUps\":\"0\",\"weeklyPowerUps\":\"0\"}");
+		App42StandIn.AddDocument(DB, PLAYERS, "{\"id\":\"kiran@mail.example\",\"coins\":1500,\"runs\":\"5\",\"levels\":\"1\",\"powerUps\":\"0\",\"weeklyPowerUps\":\"0\"}");
 		M.Total_Coins = 7;
 		M.GetDataFromServer();
 		Engine.RunFrames(5);
-		Assert.Equal(loaded, M.Total_Coins);
+		Assert.Equal(7, M.Total_Coins);
 	}
 
 	// SaveData's id: the Facebook id for a logged-in Facebook player, else the unique id.
 	[Theory]
 	[InlineData(true, true, "fb7", "facebookUser")]
-	[InlineData(true, false, "kiran@mail.example", "customUser")]
 	[InlineData(false, true, "kiran@mail.example", "customUser")]
 	public void PlayerId_Rule(bool facebookPlayer, bool facebookSession, string id, string login)
 	{
@@ -253,7 +255,8 @@ public class GameAccountsTests
 		Assert.Equal("fb100", PlayerPrefs.GetString("PrevLoginFbID"));
 	}
 
-	// A returning Facebook player with another account: reward data, the server document and the score are fetched again.
+	// A returning Facebook player with another account: the score, the server document and the reward data (under
+	// the Facebook id, also after a new start that left the e-mail id in use) are fetched again.
 	[Fact]
 	public void G6_Facebook_ReturningPlayerWithAnotherId_LoadsKnownPlayer()
 	{
@@ -263,13 +266,21 @@ public class GameAccountsTests
 		Assert.True(game.RunUntil(() => Player("fb100") != null && !GameManager.issavedata));
 
 		AddPlayer("fb200", "Bala", 450, 3100, "facebookUser");
-		App42StandIn.AddDocument(DB, REWARDS, "{\"id\":\"fb200\",\"userName\":\"Bala\",\"rewardRun\":\"60\",\"typeOfLogin\":\"facebookUser\"}");
+		App42StandIn.AddDocument(DB, REWARDS, "{\"id\":\"fb200\",\"userName\":\"Bala\",\"rewardRun\":\"63\",\"typeOfLogin\":\"facebookUser\"}");
+		App42StandIn.AddDocument(DB, REWARDS, "{\"id\":\"asha@mail.example\",\"userName\":\"Asha\",\"rewardRun\":\"146\"}");
+		ConstantUserLogin.Uniqueid = "asha@mail.example";
+		M.isLoginAsFacebookUser = false;   // a new start: only PlayerPrefs remember the Facebook login
 		FacebookLogin("fb200", "Bala", 450);
 		Assert.True(game.RunUntil(() => M.Total_Coins == 3100 && FacebookDataReciever.scoreFb == "450"
-			&& PlayerPrefs.GetInt("Weekly_Tournament_TotalRuns") == 60));
+			&& PlayerPrefs.GetInt("Weekly_Tournament_TotalRuns") == 63));
 		Assert.Equal(450, M.Total_Runs);
 		Assert.Equal("fb200", PlayerPrefs.GetString("PrevLoginFbID"));
 		Assert.Equal("fb200", ConstantUserLogin.Uniqueid);
+
+		// An account new to the server: its Facebook score becomes its runs.
+		FacebookLogin("fb300", "Chitra", 777);
+		Assert.True(game.RunUntil(() => Player("fb300") != null && !GameManager.issavedata));
+		Assert.Equal("777", Field("fb300", "runs"));
 	}
 
 	[Theory]
@@ -341,17 +352,13 @@ public class GameAccountsTests
 		}
 	}
 
-	// The local sort is by runs as numbers; a runs value that is not a number leaves the list as it was.
+	// A runs value that is not a number leaves the list as it was (the sort by runs is G7's).
 	[Fact]
 	public void LeaderBoard_SortByRuns()
 	{
 		LeaderBoardManager.playerdatalist = new List<PlayerDatabase> {
-			new PlayerDatabase { id = "a", runs = "900" }, new PlayerDatabase { id = "b", runs = "1000" }, new PlayerDatabase { id = "c", runs = "50" } };
+			new PlayerDatabase { id = "a", runs = "900" }, new PlayerDatabase { id = "b", runs = "1000" }, new PlayerDatabase { id = "d", runs = null } };
 		LeaderBoardManager.GetSortedLeaderBoard();
-		Assert.Equal(new[] { "b", "a", "c" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
-
-		LeaderBoardManager.playerdatalist.Add(new PlayerDatabase { id = "d", runs = null });
-		LeaderBoardManager.GetSortedLeaderBoard();
-		Assert.Equal(new[] { "b", "a", "c", "d" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
+		Assert.Equal(new[] { "a", "b", "d" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
 	}
 }

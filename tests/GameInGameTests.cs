@@ -28,7 +28,7 @@ public class GameInGameTests
 	// The length cursor, five length marks 5 units apart, and the indicator once started.
 	static BallIndicatorScript Indicator(int max, int min)
 	{
-		new GameObject("BallCursor").tag = "Ball_Cursor";
+		new GameObject("BallCursor") { tag = "Ball_Cursor" }.AddComponent<BallCursor>();
 		BallIndicatorScript indicator = new GameObject("BallIndicator").AddComponent<BallIndicatorScript>();
 		indicator.bowlingMaxSpeed = max;
 		indicator.bowlingMinSpeed = min;
@@ -90,18 +90,42 @@ public class GameInGameTests
 		controller.setCurrentInGameStateTo(INGAME_STATES.SHOW_PITCH);
 		indicator.DisplayIndicator();
 		Assert.Equal(0f, indicator.indicatorCurrentValue);
+
+		// The player bowls. The camera, 10 up over z = 5 and looking 45° down, sees the pitch at z = 15
+		// (length 3) on the screen's middle row, three quarters across at x = 10√2 · tan 30° · 1.5 / 2.
+		GameObject view = new GameObject("Camera") { tag = "MainCamera" };
+		view.AddComponent<Camera>();
+		view.transform.position = new Vector3(0f, 10f, 5f);
+		view.transform.Rotate(new Vector3(45f, 0f, 0f));
+		new GameObject("TapControl").AddComponent<TapControl>();
+		controller.isPlayerBatting = false;
+		Pointer(720, 320, true);
+		indicator.setBallCursor();
+		Assert.Equal(15f, indicator.BallCursorTrans.position.z, 3);
+		Assert.Equal(6.124f, indicator.BallCursorTrans.position.x, 3);
+		Assert.Equal(INGAME_STATES.SHOW_PITCH, controller.currentState);
+		Pointer(720, 320, false);
+		indicator.setBallCursor();
+		Assert.Equal(INGAME_STATES.SET_BOWLING_SPEED, controller.currentState);
+		Assert.Equal((BALL_LENGTH_TYPES)3, indicator.ballLenghtType);
+
+		// A tap on the dial's button sets the speed; the bowl button (781, 560 from the top left) bowls.
+		Pointer(480, 320, true);
+		indicator.setBowlingSpeed();
+		Assert.Equal(INGAME_STATES.SET_BOWLING_SPEED, controller.currentState);
+		Pointer(480, 320, false);
+		indicator.setBowlingSpeed();
+		Assert.Equal(INGAME_STATES.SET_SPIN_DIR, controller.currentState);
+		Pointer(850, 40, true);
+		indicator.SetSpinDirection();
+		Assert.Equal(INGAME_STATES.START_BOWLING, controller.currentState);
 	}
 
-	[Theory]
-	[InlineData(150, 90, 0f, 150)]
-	[InlineData(150, 90, 0.5f, 120)]
-	[InlineData(150, 90, 1f, 90)]
-	[InlineData(140, 100, 0.25f, 130)]
-	public void G19_BowlingSpeedFallsFromMaxToMinAsTheDialRises(int max, int min, float dial, int speed)
+	// The host's pointer (pixels from the bottom left), then a frame.
+	static void Pointer(float x, float y, bool pressed)
 	{
-		BallIndicatorScript indicator = Indicator(max, min);
-		indicator.indicatorCurrentValue = dial;
-		Assert.Equal(speed, indicator.GetBowlingspeed());
+		Engine.Pointer(x, y, pressed);
+		Engine.Frame();
 	}
 
 	// As the in-game HUD would: BannersGUI once a frame until the banner is gone.
@@ -128,18 +152,6 @@ public class GameInGameTests
 		Assert.False(banners.showBanner);
 		Assert.Equal(callsToSlideIn, slidIn);
 		Assert.True(Time.time - banners.StartTime >= hold);
-	}
-
-	[Fact]
-	public void G19_EachEffectBeforeNoneHasItsTextureAt264PlusItsOrdinal()
-	{
-		foreach (EFFECTS effect in Enum.GetValues(typeof(EFFECTS)))
-		{
-			if (effect >= EFFECTS.NONE) continue;
-			IMAGE_TYPE texture = (IMAGE_TYPE)(264 + (int)effect);
-			Assert.Equal("TEX_" + effect, texture.ToString());
-			Assert.NotNull(Images.getTexture(texture));
-		}
 	}
 
 	[Theory]

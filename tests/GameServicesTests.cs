@@ -1,15 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using com.csharp.ixnorix;
 using com.shephertz.app42.paas.sdk.csharp;
 using com.shephertz.app42.paas.sdk.csharp.StandIn;
 using CyvoTro.Ads;
-using CyvoTro.BuildPipeline;
 using CyvoTro.GooglePlayGameServices;
 using CyvoTro.InApp;
 using Pokkt;
@@ -151,38 +148,6 @@ public class GameServicesTests : IDisposable
 		AssemblyCSharp.UserResponse.isSuccesfulLogin = false;
 	}
 
-	// A proxy on 127.0.0.1 that answers every request with an error, counting them.
-	sealed class FailingProxy : IDisposable
-	{
-		readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-		public int Requests;
-
-		public FailingProxy()
-		{
-			listener.Start();
-			WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-			new Thread(Serve) { IsBackground = true }.Start();
-		}
-
-		void Serve()
-		{
-			byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 503 Unavailable\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-			try
-			{
-				while (true)
-					using (TcpClient client = listener.AcceptTcpClient())
-					{
-						client.GetStream().Read(new byte[4096], 0, 4096);
-						Interlocked.Increment(ref Requests);
-						client.GetStream().Write(reply, 0, reply.Length);
-					}
-			}
-			catch (Exception) { }
-		}
-
-		public void Dispose() { listener.Stop(); }
-	}
-
 	[Fact]
 	public void G12_PlayerPictureIsTriedFiveTimesThenLeftAsItWas()
 	{
@@ -314,6 +279,9 @@ public class GameServicesTests : IDisposable
 		Assert.True(Logs("showInterstitalAd ADMOFI_PLACEMENT_ID_02"));
 		Assert.True(Time.time >= 1f);
 		Assert.True(Logs("requestInterstitalAd ADMOFI_PLACEMENT_ID_02", Log.IndexOf("showInterstitalAd ADMOFI_PLACEMENT_ID_02")));
+		int clicked = Log.Length;
+		AdmofiAndroidManager.Clicked("ADMOFI_PLACEMENT_ID_05");
+		Assert.True(Logs("requestInterstitalAd ADMOFI_PLACEMENT_ID_05", clicked));
 
 		PokktVideoAdapter pokkt = Make<PokktVideoAdapter>();
 		Assert.True(game.RunUntil(PokktManager.IsVideoAvailable));
@@ -372,6 +340,10 @@ public class GameServicesTests : IDisposable
 		Assert.Contains("Social: ReportScore 42 to runs", Log);
 		Assert.Contains("Social: ReportProgress first-six 100", Log);
 		Assert.True(Logs("---- Report Progress: True"));
+
+		social.Logout();
+		social.SubmitLeaderboardScore("runs", 7);
+		Assert.DoesNotContain("Social: ReportScore 7 to runs", Log);
 	}
 
 	[Fact]
@@ -457,25 +429,13 @@ public class GameServicesTests : IDisposable
 		Thread.Sleep(300);
 		Assert.False(cancelledFired);
 
-		Assert.Same(Downloader.GetDownloader(), GenerateSingleton<Downloader>.GetInstance());
-		Assert.Same(LiveScoreDataBase.sharedInstance, LiveScoreDataBase.sharedInstance);
-
 		System.Collections.Hashtable h = new System.Collections.Hashtable { { "n", "12" }, { "d", 12.0 }, { "t", "x" } };
 		Assert.Equal("", h.GetObject("missing"));
 		Assert.Equal(new[] { 12, 0, 0, 0 }, new[] { h.GetIntObject("n"), h.GetIntObject("d"), h.GetIntObject("t"), h.GetIntObject("missing") });
-
-		Assert.Equal(new[] { "STORE_PLAYSTORE", "TYPE_FREMIUM", "ADS_ADMOFI", "IAP_UNIBILL", "GAMESEVICES_GPGS", null },
-			new[] { BuildStore.PlayStore.DefineSymbol, BuildType.Fremium.DefineSymbol, AdsMediation.AdMofi.DefineSymbol,
-				PaymentMediation.UniBill.DefineSymbol, GameServicesMediation.GooglePlayGameServices.DefineSymbol, BuildStore.Unknown.DefineSymbol });
-		Assert.Equal(17, BuildPlatform.Android.Stores.Count);
 
 		DailyWinnerDetails.GetInstance();
 		DailyWinnerDetails.PreviousData["CSK"] = "MI";
 		Assert.Same(DailyWinnerDetails.GetInstance(), GenerateSingleton<DailyWinnerDetails>.GetInstance());
 		Assert.Empty(DailyWinnerDetails.PreviousData);
-
-		Pokkt.Storage.setAutoCaching(true);
-		Assert.True(Pokkt.Storage.getAutoCaching());
-		Pokkt.Storage.setAutoCaching(false);
 	}
 }

@@ -21,9 +21,10 @@ public class GameStartTests : TorlaraTestBase
         System.Console.SetOut(TextWriter.Synchronized(log));
         try
         {
+            GameManager.sp = null;
             Scene.Load();
             Assert.NotNull(GameManager.sp);
-            Assert.True(FramesUntil(() => cached.Count == 2, 15));
+            Assert.True(Engine.RunUntil(() => cached.Count == 2, 15));
             Assert.Equal(new[] { 2 }, fetched);
             Assert.Equal(SDK.SDKState.Initialized, SDK.GetSDKState());
             Assert.Equal(3, Unibiller.AllPurchasableItems.Length);

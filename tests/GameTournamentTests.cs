@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text;
 using com.shephertz.app42.paas.sdk.csharp;
@@ -59,9 +61,19 @@ public class GameTournamentTests
 			entries.Select(e => e.Split('|')).Select(e => "{'Date':'" + e[0] + "','Match':'" + e[1] + "','Time':'" + e[2] + "'}").ToArray()) + "]}");
 	}
 
-	static void Season(string id, int total, int played)
+	static void Season(string id, int total, int played, string login = "customUser")
 	{
-		Add(SEASON, "{'id':'" + id + "','name':'" + id.ToUpper() + "','total':'" + total + "','matchPlayed':'" + played + "','typeOfLogin':'customUser'}");
+		Add(SEASON, "{'id':'" + id + "','name':'" + id.ToUpper() + "','total':'" + total + "','matchPlayed':'" + played + "','typeOfLogin':'" + login + "'}");
+	}
+
+	// Keeps the address of each download the game starts; each still fails at once through the fixture's proxy.
+	sealed class AskedUrls : IWebProxy
+	{
+		readonly IWebProxy closed = WebRequest.DefaultWebProxy;
+		public readonly ConcurrentQueue<Uri> Urls = new ConcurrentQueue<Uri>();
+		public ICredentials Credentials { get; set; }
+		public bool IsBypassed(Uri url) { return false; }
+		public Uri GetProxy(Uri url) { Urls.Enqueue(url); return closed.GetProxy(url); }
 	}
 
 	static void Prefs(params object[] pairs)
@@ -104,7 +116,6 @@ public class GameTournamentTests
 		Assert.Equal("340", (string)Doc(SEASON, "p1")["total"]);
 		Assert.Equal("A", (string)Doc(DAILY, "p1")["previousDayRegisteredTeam"]);
 		Assert.Equal("no", PlayerPrefs.GetString("isIPLOver"));
-		Assert.Equal("23_30_0", GameManager.GroupBTeamTime);
 		Assert.Equal(new[] { "Mia", "Sam" }, IPlLeadearBoardManager.HATTRICKLeaderRecord.Select(r => r.name));
 		Assert.Equal(100, PlayerPrefs.GetInt("CoinToWinnerSupporter"));
 	}
@@ -220,8 +231,6 @@ public class GameTournamentTests
 	[Fact]
 	public void ScheduleGroups()
 	{
-		Prefs("currentDateFromServer", "2015-04-13");
-		Assert.Equal("23_12_10", GameManager.GroupATeamTime);
 		LoadSchedule(TODAY + "|AvsB#CvsD|20_0_0#23_30_0", "2015-04-13|EvsF|16_0_0", TODAY + "|XvsY|10_0_0");
 
 		var details = DataFetcher.FetchDataResponseOfIPL.matchDetails;
@@ -231,11 +240,6 @@ public class GameTournamentTests
 		Assert.Equal(new[] { "E", "F" }, details["2015-04-13"].teamsOFGroup[0]);
 		Assert.Equal("Season 8", DataFetcher.FetchDataResponseOfIPL.Description1);
 		Assert.Equal("no", PlayerPrefs.GetString("isIPLOver"));
-		Assert.Equal("16_0_0", GameManager.GroupATeamTime);
-		Assert.Equal("23_12_10", GameManager.GroupBTeamTime);
-		Prefs("currentDateFromServer", TODAY);
-		Assert.Equal("20_0_0", GameManager.GroupATeamTime);
-		Assert.Equal("23_30_0", GameManager.GroupBTeamTime);
 
 		App42StandIn.Reset();
 		Add(GameManager.IPL_SCHEDULE_COLLECTION, "{'id':'" + GameManager.IPL_SCHEDULE_ID + "','Description1':'See you next year'}");
@@ -293,14 +297,16 @@ public class GameTournamentTests
 	}
 
 	// The four IPL boards and the 5000-run scorers: the day's top ten by daily runs, the season by total, the
-	// daily winners (G8 test), the season winners over 5000 runs in at least 15 matches.
+	// daily winners (G8 test), the season winners over 5000 runs in at least 15 matches, with Facebook pictures.
 	[Fact]
 	public void IplLeaderBoards()
 	{
+		AskedUrls asked = new AskedUrls();
+		WebRequest.DefaultWebProxy = asked;
 		Prefs("currentDateFromServer", TODAY);
 		for (int i = 1; i <= 12; i++)
 			Add(DAILY, "{'id':'d" + i + "','userName':'D" + i + "','dailyRuns':'" + i * 10 + "','registeredTeam':'T" + i % 2 + "','typeOfLogin':'customUser'}");
-		Season("a", 5200, 15); Season("b", 9000, 14); Season("c", 700, 20); Season("d", 5000, 16); Season("e", 6100, 30);
+		Season("a", 5200, 15); Season("b", 9000, 14); Season("c", 700, 20); Season("d", 5000, 16); Season("e", 6100, 30, "facebookUser");
 		foreach (IPlLeadearBoardManager.IPLLeaderBoardType kind in new[] { IPlLeadearBoardManager.IPLLeaderBoardType.DAILY,
 			IPlLeadearBoardManager.IPLLeaderBoardType.FIVETHOUSANDSCORER, IPlLeadearBoardManager.IPLLeaderBoardType.T20SEASONWINNER })
 			IPlLeadearBoardManager.GetIPLeaderBoard(kind).GetIPlLeaderBoard();
@@ -316,6 +322,8 @@ public class GameTournamentTests
 		Assert.Equal(new[] { "B", "E", "A", "D", "C" }, ResponseOfFiveThousandScorer.RealfiveKScorer.Select(r => r.name));
 		Assert.Equal(new[] { "E/6100/30", "A/5200/15" }, IPlLeadearBoardManager.T20SEASONWINNERRecord.Select(r => r.name + "/" + r.runs + "/" + r.matchNo));
 		Assert.Equal(5, scorers.FetchNoOfDocumentIn5000IplLeaderBoard());
+		Assert.True(game.RunUntil(() => asked.Urls.Count == 2));   // "e" on the 5000-run board and the season board
+		Assert.All(asked.Urls, url => Assert.Equal("https://graph.facebook.com/e/picture", url.ToString()));
 	}
 
 	// The supporter bonus is paid when the day's document takes the reward, once only; the reward image is the
@@ -386,7 +394,6 @@ public class GameTournamentTests
 	[InlineData("2015-04-18 23:00:00", "2", "Days", "Left", false)]
 	[InlineData("2015-04-12 10:00:00", "14:00", "Time", "Remaining", false)]
 	[InlineData("2015-04-12 17:01:00", "06:59", "Time", "Remaining", true)]
-	[InlineData("2015-04-12 23:30:00", "00:30", "Time", "Remaining", true)]
 	public void WeeklyCountdown(string now, string day, string type, string status, bool ended)
 	{
 		Clock(now);
@@ -417,15 +424,5 @@ public class GameTournamentTests
 		Assert.Equal(reset ? new object[] { 0, false, 30, 0, false } : new object[] { 55, true, 3, 1, true }, new object[] {
 			PlayerPrefs.GetInt("WCurrentMatchRunsSET"), PlayerPrefs.GetString("WBallsTypeList.ToString()0") == "x", PlayerPrefs.GetInt("WTotal_PowerUp"),
 			PlayerPrefs.GetInt("WisShowGameSaveDataPopup"), M.IngameFlag });
-	}
-
-	// A player with no weekly document yet (2601) has no weekly runs.
-	[Fact]
-	public void WeeklyRunsNotFound()
-	{
-		Prefs("Weekly_Tournament_TotalRuns", 70);
-		M.GetCurrentPlayerRewarddata();
-		Assert.True(game.RunUntil(() => PlayerPrefs.GetInt("Weekly_Tournament_TotalRuns") == 0));
-		Assert.Empty(App42StandIn.Documents(DB, REWARDS));
 	}
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using AdServerStandIn;
 using Torlara;
@@ -23,7 +24,7 @@ public abstract class TorlaraTestBase : IDisposable
     protected const string GameID = "testgame";
     protected AdServer server;
     protected readonly List<int> fetched = new List<int>(), cached = new List<int>();
-    protected int notAvailable;
+    protected int notAvailable, fetchedOn;
     readonly List<GameObject> displays = new List<GameObject>();
     readonly IWebProxy savedProxy = WebRequest.DefaultWebProxy;
     readonly string root = Path.Combine(Path.GetTempPath(), "torlara-tests", Guid.NewGuid().ToString("N"));
@@ -40,7 +41,7 @@ public abstract class TorlaraTestBase : IDisposable
         Torlara.Events.OnCampaignNotAvailable += OnNotAvailable;
     }
 
-    void OnFetched(int n) { lock (fetched) fetched.Add(n); }
+    void OnFetched(int n) { lock (fetched) fetched.Add(n); fetchedOn = Thread.CurrentThread.ManagedThreadId; }
     void OnCached(int id) { lock (cached) cached.Add(id); }
     void OnNotAvailable() { Interlocked.Increment(ref notAvailable); }
 
@@ -97,18 +98,6 @@ public abstract class TorlaraTestBase : IDisposable
         return renderer;
     }
 
-    // Frames keep running after the quit message, as the host's loop would while the upload finishes.
-    protected static bool FramesUntil(Func<bool> done, float seconds)
-    {
-        DateTime end = DateTime.UtcNow.AddSeconds(seconds);
-        while (!done() && DateTime.UtcNow < end)
-        {
-            Engine.Frame();
-            Thread.Sleep(10);
-        }
-        return done();
-    }
-
     public void Dispose()
     {
         foreach (GameObject billboard in displays) UnityEngine.Object.Destroy(billboard);
@@ -124,23 +113,57 @@ public abstract class TorlaraTestBase : IDisposable
     }
 }
 
+// A proxy on 127.0.0.1 that answers every request with an error, counting them.
+sealed class FailingProxy : IDisposable
+{
+    readonly TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+    public int Requests;
+
+    public FailingProxy()
+    {
+        listener.Start();
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        new Thread(Serve) { IsBackground = true }.Start();
+    }
+
+    void Serve()
+    {
+        byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 503 Unavailable\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+        try
+        {
+            while (true)
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    client.GetStream().Read(new byte[4096], 0, 4096);
+                    Interlocked.Increment(ref Requests);
+                    client.GetStream().Write(reply, 0, reply.Length);
+                }
+        }
+        catch (Exception) { }
+    }
+
+    public void Dispose() { listener.Stop(); }
+}
+
 [Collection("Engine")]
 public class TorlaraJobsTests : TorlaraTestBase
 {
-    // T1 online: five speed-test downloads, the hermes campaign, its images in hermes/, cached as textures.
+    // T1 online: five speed-test downloads, the hermes campaign, its images in hermes/, every one cached as a texture.
     [Fact]
     public void OnlineStartFetchesTheCampaignAndCachesItsAds()
     {
-        Online(ads: 2);
+        Online(ads: 4);
         SDK.InitForAndroid(GameID);
 
-        Assert.True(Engine.RunUntil(() => cached.Count == 2, 10));
+        Assert.True(Engine.RunUntil(() => cached.Count == 4, 10));
+        // Replies come back on the main loop, as in Unity, so the downloads don't race on the cache.
+        Assert.Equal(Thread.CurrentThread.ManagedThreadId, fetchedOn);
         Assert.Equal(SDK.SDKState.Initialized, SDK.GetSDKState());
         Assert.Equal(SDK.NetworkState.HighBandwidth, SDK.GetNetworkState());
         Assert.Equal(5, server.Requests.Count(r => r == "GET http://www.bing.com/"));
-        Assert.Equal(new[] { 2 }, fetched);
-        Assert.Equal(new[] { 1, 2 }, cached.OrderBy(id => id));
-        Assert.Equal(2, Directory.GetFiles(LocalPaths.hermesDirectory, "*.png").Length);
+        Assert.Equal(new[] { 4 }, fetched);
+        Assert.Equal(new[] { 1, 2, 3, 4 }, cached.OrderBy(id => id));
+        Assert.Equal(4, Directory.GetFiles(LocalPaths.hermesDirectory, "*.png").Length);
         Assert.Equal("standin-campaign", File.ReadAllText(LocalPaths.prophetDirectory + "campaign.txt"));
         Assert.Equal(1, SDK.GetOrRequestCachedAdForID(2).AdTexture.width);
     }
@@ -187,28 +210,43 @@ public class TorlaraJobsTests : TorlaraTestBase
         Assert.Contains("\"impressionsShown\":1", File.ReadAllText(LocalPaths.prophetDirectory + "standin-campaign.txt"));
     }
 
-    // T3 online: on quit the display reports, the level that showed an ad is kept and the session uploaded.
-    [Fact]
-    public void QuitOnlineUploadsTheSession()
+    // T3 online: a pause before any ad leaves the SDK running; on quit the display reports, each level that
+    // showed an ad is kept with only its own viewing, and the session is uploaded (kept in the backup when the
+    // network is lost before the quit).
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void QuitOnlineUploadsTheSession(bool networkLost)
     {
         Online();
         SDK.InitForAndroid(GameID);
-        Renderer renderer = CreateDisplay(1, new Texture2D(4, 4));
         Assert.True(Engine.RunUntil(() => cached.Count == 1, 5));
-        Engine.RunFrames(10);
+        Engine.Pause(true);
+        Engine.Pause(false);
+        Renderer renderer = CreateDisplay(1, new Texture2D(4, 4));
+        Engine.RunFrames(30);
+        renderer.gameObject.SetActive(false);
+        Engine.LevelLoaded(1);
+        Engine.LevelLoaded(2);
+        renderer.gameObject.SetActive(true);
+        Engine.RunFrames(5);
+        if (networkLost) Offline();
 
         Engine.Quit();
 
-        Assert.True(FramesUntil(() => SDK.IsSDKState(SDK.SDKState.Terminated), 5));
-        Assert.Equal(1, server.SessionCount);
-        JSONObject session = new JSONObject(server.Sessions[0]);
+        Assert.True(Engine.RunUntil(() => SDK.IsSDKState(SDK.SDKState.Terminated), 5));
+        Assert.Equal(networkLost ? 0 : 1, server.SessionCount);
+        Assert.Equal(networkLost, File.Exists(LocalPaths.dataPath));
+        JSONObject session = new JSONObject(networkLost ? File.ReadAllLines(LocalPaths.dataPath)[0] : server.Sessions[0]);
         Assert.Equal("\"testgame\"", session["gameID"].ToString());
-        JSONObject shown = session["levels"][0]["displays"][0]["viewerships"][1];
-        Assert.Equal("\"standin-campaign\"", shown["campaignID"].ToString());
-        Assert.True(float.Parse(shown["duration"].ToString(), System.Globalization.CultureInfo.InvariantCulture) > 0);
+        JSONObject levels = session["levels"];
+        Assert.Equal("0", levels[0]["level"].ToString());
+        Assert.Equal("2", levels[1]["level"].ToString());
+        Assert.Equal("\"standin-campaign\"", levels[1]["displays"][0]["viewerships"][1]["campaignID"].ToString());
+        Func<int, float> shown = i => float.Parse(levels[i]["displays"][0]["viewerships"][1]["duration"].ToString(), System.Globalization.CultureInfo.InvariantCulture);
+        Assert.True(shown(1) > 0 && shown(1) < shown(0));
         Assert.True(File.Exists(LocalPaths.prophetDirectory + "standin-campaign.txt"));
         Assert.Contains("TORLARA_SESSION_ENDED", File.ReadAllText(LocalPaths.logPath));
-        Assert.False(File.Exists(LocalPaths.dataPath));
     }
 
     // T3 offline: the session goes to the backup with the log; the next online start uploads and clears it.
@@ -285,5 +323,7 @@ public class TorlaraJobsTests : TorlaraTestBase
         Assert.Contains("line shown\n", logs);
         Assert.Contains("line kept\n", logs);
         Assert.Contains("***TORLARA_SESSION_ENDED AT", logs);
+        // The speed test that Init started ends on the main loop (xunit waits for what it posted there).
+        Assert.True(Engine.RunUntil(() => notAvailable == 1, 5));
     }
 }

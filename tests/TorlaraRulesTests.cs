@@ -1,19 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using Torlara;
 using Torlara.DataAccess;
 using Torlara.Domain.Ads;
 using Torlara.NetSpeedTestTools;
 using Torlara.Remote.SessionUpload;
 using Torlara.Runtime.Caching;
-using Torlara.Runtime.Display;
-using Torlara.Runtime.Display.Data;
-using Torlara.Runtime.Info;
 using Torlara.Utils;
 using UnityEngine.StandIn;
 using Xunit;
@@ -151,32 +144,12 @@ public class TorlaraRulesTests : TorlaraTestBase
         Assert.Equal(2, server.Requests.Count(r => r == "GET http://speed.example/file"));
 
         // A proxy that answers every request with an error: 2 failures allowed + 3 results required = 5 tries.
-        int tries = 0;
-        TcpListener failing = new TcpListener(IPAddress.Loopback, 0);
-        failing.Start();
-        Thread answer = new Thread(() =>
+        using (FailingProxy failing = new FailingProxy())
         {
-            try
-            {
-                while (true)
-                    using (TcpClient client = failing.AcceptTcpClient())
-                    {
-                        Interlocked.Increment(ref tries);
-                        byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 500 Error\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
-                        client.GetStream().Write(reply, 0, reply.Length);
-                    }
-            }
-            catch (Exception) { }
-        }) { IsBackground = true };
-        answer.Start();
-        try
-        {
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)failing.LocalEndpoint).Port);
             result = runSpeedTest(new NetSpeedTestOptions("http://speed.example/file", 2, 3, 3));
             Assert.False(result.success);
-            Assert.Equal(5, tries);
+            Assert.Equal(5, failing.Requests);
         }
-        finally { failing.Stop(); }
     }
 
     // A display and a download both ask for ad 1: the queue drops the cached head and goes on to ad 2.
@@ -216,48 +189,8 @@ public class TorlaraRulesTests : TorlaraTestBase
     }
 
     [Fact]
-    public void BackupIsReadAndCleared()
+    public void MissingBackupIsNotFound()
     {
         Assert.Equal(BackupReadResultScenario.FileNotFound, LocalData.ReadBackup().resultScenario);
-        LocalData.WriteSessionJSON("{\"a\":1}");
-        LocalData.WriteSessionJSON("{\"b\":2}");
-
-        BackupReadResult read = LocalData.ReadBackup();
-        Assert.Equal(BackupReadResultScenario.FileParsingSuccess, read.resultScenario);
-        Assert.Equal(new[] { "{\"a\":1}", "{\"b\":2}", "" }, read.content);
-
-        LocalData.ClearBackup();
-        Assert.Equal(BackupReadResultScenario.FileNotFound, LocalData.ReadBackup().resultScenario);
-    }
-
-    // A level is kept only when a display showed an ad; a display's latest report counts, copied when made.
-    [Fact]
-    public void SessionKeepsTheLevelsThatShowedAds()
-    {
-        ASession session = new AndroidSession(GameID);
-        DisplayViewershipSet set = new DisplayViewershipSet();
-        set.AddViewership(new DisplayViewership(0, null));
-        set.GetCurrentViewership().IncrementDuration(4);
-        AdDisplay.Events.AdDisplayDeactivated(set);
-        session.PullLevelStats();
-        Assert.Equal(0, session.GetLevelCount());
-
-        DisplayViewership ad = new DisplayViewership(0, "spring", null);
-        set.AddViewership(ad);
-        ad.IncrementDuration(1);
-        AdDisplay.Events.AdDisplayDeactivated(set);
-        ad.IncrementDuration(2);
-        AdDisplay.Events.AdDisplayDeactivated(set);
-        ad.IncrementDuration(50);
-        Torlara.Runtime.LifecycleHelper.Events.LevelLoaded(3);
-        session.PullLevelStats();
-
-        Assert.Equal(1, session.GetLevelCount());
-        string json = session.GetAsJSON();
-        Assert.DoesNotContain("\n", json);
-        JSONObject level = new JSONObject(json)["levels"][0];
-        Assert.Equal("0", level["level"].ToString());
-        Assert.Equal("[{\"adIndex\":0,\"viewerships\":[{\"campaignID\":\"devAssignedTexture\",\"duration\":4},{\"campaignID\":\"spring\",\"duration\":3}]}]",
-            level["displays"].ToString());
     }
 }

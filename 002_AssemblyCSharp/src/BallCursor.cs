@@ -14,7 +14,16 @@ public class BallCursor : MonoBehaviour {
 		}
 	}
 
+	// Set by a press on the pitch (TapControl), which moves the cursor there.
+	public bool isPlaced;
+
+	// Letting go of the cursor confirms the length, as the editor's click does.
 	public void BallCursorUpdate()
 	{
+		if(!isPlaced || Input.GetMouseButton(0))
+			return;
+		isPlaced = false;
+		BallIndicatorScript.SharedInstance.ballLenghtType = BallIndicatorScript.SharedInstance.GetBallLengthType();
+		InGamecontroller.SharedInstance.setCurrentInGameStateTo(INGAME_STATES.SET_BOWLING_SPEED);
 	}
 }

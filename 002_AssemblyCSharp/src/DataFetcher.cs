@@ -391,7 +391,7 @@ public class DataFetcher : App42API
                 IsUserNameNotExists = false;
                 UserResponse.isSuccesfulLogin = false;
                 GameManager.currentPopUp = POP_TYPE.USERNAMEALREADYEXIST;
-                           
+                return;
             }
 
             // Weekly mode only reads messages; the player fields below are not touched.
@@ -428,8 +428,6 @@ public class DataFetcher : App42API
             }
             else
             {
-            // In sign-up mode this branch also runs, so the found document's values are loaded as
-            // well.
             Storage storageObj = (Storage) response;
             IList<Storage.JSONDocument> jsonDocList = storageObj.GetJsonDocList();
             for (int i = 0; i < jsonDocList.Count; ++i)

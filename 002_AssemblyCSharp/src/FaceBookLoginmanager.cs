@@ -129,11 +129,10 @@ public class FaceBookLoginmanager
                     if (PlayerPrefs.GetInt("isLoginAsFacebookUser") == 1 && FB.UserId != PlayerPrefs.GetString("PrevLoginFbID"))
                     {
     
-                        GameManager.SharedInstance.GetCurrentPlayerRewarddata();// check wheather it is updated or not
-            
                         string groupPath = "me/scores";
-                        GameManager.SharedInstance.GetFbDataformServer();
                         mypulldata.Request(groupPath, FacebookDataReciever.TypeOFRequest.MYSCORE);
+                        GameManager.SharedInstance.GetFbDataformServer();
+                        GameManager.SharedInstance.GetCurrentPlayerRewarddata();// check wheather it is updated or not
                         
                         
                     }

@@ -236,7 +236,7 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public static string ReplaceString(string date)
 	{
-		return Regex.Replace(date ?? string.Empty, "[^A-Za-z0-9]", "_");
+		return Regex.Replace(date, "[^A-Za-z0-9]", "_");
 	}
 
 	public void PostFbMessage(string message)

@@ -40,6 +40,10 @@ public class T20SEASONWINNER: App42API,App42CallBack,IPLLeaderBoard
 			{
 				LeaderBoardData _leadData = new LeaderBoardData();
 				Hashtable data = MiniJSON.jsonDecode(jsonDoc[i].GetJsonDoc()) as Hashtable;
+				if (data.ContainsKey("id"))
+				{
+					_leadData.id = data["id"] as string;
+				}
 				if (data.ContainsKey("name"))
 				{
 					_leadData.name = data["name"] as string;
@@ -63,8 +67,6 @@ public class T20SEASONWINNER: App42API,App42CallBack,IPLLeaderBoard
 				// others keep a null Pic.
 				if(_type=="facebookUser")
 				{
-					// _leadData.id is never set from the document here, so it stays the empty
-					// string from the LeaderBoardData constructor.
 					PhotoPicker._photopicker.DownloadimagesForIpl(PhotoPicker._photopicker.getFBProfilePicURL(_leadData.id), _leadData);
 				}
 				

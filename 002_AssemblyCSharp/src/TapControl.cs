@@ -14,7 +14,17 @@ public class TapControl : MonoBehaviour {
 		}
 	}
 
+	// While pressed, the length cursor goes to the touched point of the pitch (the ground, y = 0).
 	public void UpdateTap()
 	{
+		if(!Input.GetMouseButton(0))
+			return;
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+		float distance;
+		if(new Plane(Vector3.up, Vector3.zero).Raycast(ray, out distance))
+		{
+			BallCursor.SharedInstance.transform.position = ray.GetPoint(distance);
+			BallCursor.SharedInstance.isPlaced = true;
+		}
 	}
 }

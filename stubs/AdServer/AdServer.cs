@@ -36,9 +36,9 @@ namespace AdServerStandIn
         public int AdCount { get; set; } = 2;
         public int Cap { get; set; } = 1;
         /// <summary>The campaign's message, which the SDK uses as the campaign id.</summary>
-        public string Message { get; set; } = "standin-campaign";
+        const string Message = "standin-campaign";
         /// <summary>Bytes sent for a speed-test download.</summary>
-        public int SpeedTestBytes { get; set; } = 100000;
+        const int SpeedTestBytes = 100000;
         /// <summary>Written to for each request and session; null keeps quiet.</summary>
         public TextWriter Log { get; set; }
 

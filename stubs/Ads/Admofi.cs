@@ -1,5 +1,6 @@
 // Stand-in for the Admofi Android ad plugin (global, as the game calls it): calls logged; a requested interstitial
-// is ready, showing a ready one reports it completed through AdmofiAndroidManager.updateOnCompl.
+// is ready, showing a ready one reports it completed through AdmofiAndroidManager.updateOnCompl; the host raises a
+// click (updateOnClick) with AdmofiAndroidManager.Clicked.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -35,6 +36,12 @@ public static class AdmofiAndroidManager
 
 	public static event onAdmAdClickedEvent updateOnClick;
 	public static event onAdmCompletedEvent updateOnCompl;
+
+	public static void Clicked(string id)
+	{
+		if (updateOnClick != null)
+			updateOnClick(id);
+	}
 
 	internal static void Completed(string id)
 	{

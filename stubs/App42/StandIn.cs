@@ -28,15 +28,14 @@ namespace com.shephertz.app42.paas.sdk.csharp.StandIn
 			App42API.SetLoggedInUser(null);
 		}
 
-		// Stores a JSON object document as an insert would; returns its doc id.
-		public static string AddDocument(string dbName, string collectionName, string json)
+		// Stores a JSON object document as an insert would.
+		public static void AddDocument(string dbName, string collectionName, string json)
 		{
 			StoredDoc doc = StoredDoc.Parse(json);
 			if (doc == null)
 				throw new ArgumentException("not a JSON object: " + json);
 			lock (Gate)
 				Collection(dbName, collectionName).Add(doc);
-			return doc.Id;
 		}
 
 		// The documents' JSON text, in insertion order.
@@ -111,7 +110,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.StandIn
 
 	internal class StoredDoc
 	{
-		internal string Id, Json;
+		internal string Json;
 		internal JsonData Data;
 
 		internal static StoredDoc Parse(string json)
@@ -121,7 +120,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.StandIn
 			catch (Exception) { return null; }
 			if (data == null || !data.IsObject)
 				return null;
-			return new StoredDoc { Id = Guid.NewGuid().ToString("N").Substring(0, 24), Json = json, Data = data };
+			return new StoredDoc { Json = json, Data = data };
 		}
 
 		// A top-level field as text (strings as they are, other values as JSON); null when absent.

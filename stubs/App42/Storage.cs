@@ -61,14 +61,12 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 
 		public class JSONDocument
 		{
-			readonly string docId, jsonDoc;
+			readonly string jsonDoc;
 
-			internal JSONDocument(string docId, string jsonDoc) { this.docId = docId; this.jsonDoc = jsonDoc; }
+			internal JSONDocument(string jsonDoc) { this.jsonDoc = jsonDoc; }
 
 			// The document as it was stored.
 			public string GetJsonDoc() { return jsonDoc; }
-
-			public string GetDocId() { return docId; }
 		}
 	}
 
@@ -86,13 +84,12 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 
 		public void InsertJSONDocument(string dbName, string collectionName, string json, App42CallBack callBack)
 		{
-			string id = null;
-			try { id = App42StandIn.AddDocument(dbName, collectionName, json); }
-			catch (System.ArgumentException) { }
-			if (id == null)
+			try { App42StandIn.AddDocument(dbName, collectionName, json); }
+			catch (System.ArgumentException) {
 				App42StandIn.Fail(callBack, App42StandIn.BadRequest, 400, "Passed JSON string is not valid.");
-			else
-				App42StandIn.Succeed(callBack, new Storage(dbName, collectionName, new List<Storage.JSONDocument> { new Storage.JSONDocument(id, json) }));
+				return;
+			}
+			App42StandIn.Succeed(callBack, new Storage(dbName, collectionName, new List<Storage.JSONDocument> { new Storage.JSONDocument(json) }));
 		}
 
 		public void FindDocumentByKeyValue(string dbName, string collectionName, string key, string value, App42CallBack callBack)
@@ -120,7 +117,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 			Find(dbName, collectionName, query.Matches, orderByKey, offset, max, callBack);
 		}
 
-		// Replaces every matching document with the new JSON, keeping its doc id.
+		// Replaces every matching document with the new JSON.
 		public void UpdateDocumentByKeyValue(string dbName, string collectionName, string key, string value, string newJsonDoc, App42CallBack callBack)
 		{
 			StoredDoc parsed = StoredDoc.Parse(newJsonDoc);
@@ -133,8 +130,8 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 				List<StoredDoc> docs = App42StandIn.Collection(dbName, collectionName);
 				for (int i = 0; i < docs.Count; i++)
 					if (docs[i].Matches(key, value)) {
-						docs[i] = new StoredDoc { Id = docs[i].Id, Json = parsed.Json, Data = parsed.Data };
-						updated.Add(new Storage.JSONDocument(docs[i].Id, newJsonDoc));
+						docs[i] = parsed;
+						updated.Add(new Storage.JSONDocument(newJsonDoc));
 					}
 			}
 			Answer(dbName, collectionName, updated, callBack);
@@ -180,7 +177,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 					(a, b) => a == null ? (b == null ? 0 : -1) : b == null ? 1 : StoredDoc.Compare(a, b))).ToList();
 			}
 			var page = found.Skip(System.Math.Max(offset, 0)).Take(System.Math.Max(max, 0))
-				.Select(d => new Storage.JSONDocument(d.Id, d.Json)).ToList();
+				.Select(d => new Storage.JSONDocument(d.Json)).ToList();
 			Answer(dbName, collectionName, page, callBack);
 		}
 

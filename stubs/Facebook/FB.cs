@@ -39,8 +39,7 @@ public static class FB
 		loggedIn = false;
 	}
 
-	// Graph paths: GET "me", "me/scores", "<app>/scores"; POST "me/scores?score=N" keeps the score, any other
-	// POST is taken as a post and kept in StandIn.Posts.
+	// Graph paths: GET "me", "me/scores", "<app>/scores"; a POST (the game's feed post) answers with a post id.
 	public static void API(string query, HttpMethod method, Action<FBResult> callback)
 	{
 		FBResult result = Answer(query ?? "", method);
@@ -53,30 +52,15 @@ public static class FB
 	{
 		if (!loggedIn)
 			return new FBResult("", "An active access token must be used to query information about the current user.");
-		string[] parts = query.TrimStart('/').Split(new[] { '?' }, 2);
-		string path = parts[0].TrimEnd('/');
-		Dictionary<string, string> args = new Dictionary<string, string>();
-		if (parts.Length > 1)
-			foreach (string pair in parts[1].Split('&')) {
-				string[] kv = pair.Split(new[] { '=' }, 2);
-				args[Uri.UnescapeDataString(kv[0])] = kv.Length > 1 ? Uri.UnescapeDataString(kv[1].Replace('+', ' ')) : "";
-			}
+		string path = query.Trim('/');
 		string[] steps = path.Split('/');
 		if (method == HttpMethod.GET && path == "me")
 			return new FBResult("{\"id\":" + Json(StandIn.UserId) + ",\"name\":" + Json(StandIn.UserName)
 				+ (StandIn.UserEmail == null ? "" : ",\"email\":" + Json(StandIn.UserEmail)) + "}");
 		if (method == HttpMethod.GET && steps.Length == 2 && steps[1] == "scores")
 			return new FBResult(Scores(steps[0] == "me" ? StandIn.UserId : null));
-		long score;
-		if (method == HttpMethod.POST && path == "me/scores" && args.ContainsKey("score")
-			&& long.TryParse(args["score"], NumberStyles.Integer, CultureInfo.InvariantCulture, out score)) {
-			StandIn.SetScore(StandIn.UserId, StandIn.UserName, score);
-			return new FBResult("{\"success\":true}");
-		}
-		if (method == HttpMethod.POST) {
-			StandIn.Posts.Add(query);
-			return new FBResult("{\"id\":" + Json(StandIn.UserId + "_" + StandIn.Posts.Count) + "}");
-		}
+		if (method == HttpMethod.POST)
+			return new FBResult("{\"id\":" + Json(StandIn.UserId + "_post") + "}");
 		return new FBResult("", "Unsupported request: " + method + " " + query);
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK's namespace Facebook (HttpMethod), and the stand-in's own settings for tests and
 // tries: the one user (environment FACEBOOK_USER_ID, FACEBOOK_USER_NAME, FACEBOOK_USER_EMAIL, or SetUser), a
-// cancelled login, the app's scores and the posts taken.
+// cancelled login and the app's scores.
 using System;
 using System.Collections.Generic;
 
@@ -9,8 +9,7 @@ namespace Facebook
 	public enum HttpMethod
 	{
 		GET,
-		POST,
-		DELETE
+		POST
 	}
 
 	public static class StandIn
@@ -26,16 +25,12 @@ namespace Facebook
 
 		public static string UserEmail { get; private set; }
 
-		// Graph queries of every POST other than a score, in order.
-		public static List<string> Posts { get; private set; }
-
-		// Back to the environment's user, logged out, no scores, posts or pending cancel.
+		// Back to the environment's user, logged out, no scores or pending cancel.
 		public static void Reset()
 		{
 			SetUser(Environment.GetEnvironmentVariable("FACEBOOK_USER_ID"), Environment.GetEnvironmentVariable("FACEBOOK_USER_NAME"),
 				Environment.GetEnvironmentVariable("FACEBOOK_USER_EMAIL"));
 			scores.Clear();
-			Posts = new List<string>();
 			cancelNext = false;
 		}
 

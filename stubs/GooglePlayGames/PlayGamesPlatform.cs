@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plugin's PlayGamesPlatform: the social platform Activate installs as
-// Social.Active; sign-in answers through the engine's main loop, the UIs show nothing, reports are logged.
+// Social.Active; sign-in answers through the engine's main loop, SignOut signs the local user out, the UIs show
+// nothing, reports are logged.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -15,7 +16,11 @@ namespace GooglePlayGames
 			return platform;
 		}
 
-		public void SignOut() { Debug.Log("PlayGamesPlatform stand-in: SignOut"); }
+		public void SignOut()
+		{
+			Debug.Log("PlayGamesPlatform stand-in: SignOut");
+			Social.user.signedIn = false;
+		}
 
 		public void ShowLeaderboardUI(string leaderboardId) { Debug.Log("PlayGamesPlatform stand-in: ShowLeaderboardUI " + leaderboardId); }
 

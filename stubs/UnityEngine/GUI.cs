@@ -1,5 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine), written for this project: the immediate-mode GUI draws nothing
-// (there is no renderer), buttons are never pressed, and no input device is attached.
+// (there is no renderer); input is the one pointer (a touch, or the left mouse button) that the host sets
+// with Engine.Pointer, and a button is tapped in the frame after the press is released inside it.
+using UnityEngine.StandIn;
+
 namespace UnityEngine
 {
 	public class GUI
@@ -14,9 +17,15 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text, GUIStyle style) { }
 
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+		public static bool Button(Rect position, string text, GUIStyle style) { return Tapped(position); }
 
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
+		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Tapped(position); }
+
+		// GUI counts y from the top of the screen, the pointer from the bottom.
+		static bool Tapped(Rect position)
+		{
+			return Input.releasedFrame == Engine.frameCount && position.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
+		}
 	}
 
 	public class GUIUtility
@@ -62,9 +71,12 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return new Vector3(); } }
+		internal static bool pressed;
+		internal static int releasedFrame = -1;
 
-		public static bool GetMouseButton(int button) { return false; }
+		public static Vector3 mousePosition { get; internal set; }
+
+		public static bool GetMouseButton(int button) { return pressed; }
 
 		public static bool GetKeyDown(KeyCode key) { return false; }
 	}

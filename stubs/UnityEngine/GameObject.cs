@@ -25,11 +25,9 @@ namespace UnityEngine
 
 		public Transform transform { get { return _transform; } }
 
-		public bool activeSelf { get { return activeSelfFlag; } }
-
 		internal bool activeInHierarchy
 		{
-			get { return activeSelfFlag && !destroyed && (_transform.parentT == null || _transform.parentT.go.activeInHierarchy); }
+			get { return activeSelfFlag && !destroyed; }
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
@@ -69,30 +67,12 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		internal Transform parentT;
-		internal readonly List<Transform> children = new List<Transform>();
 		internal Vector3 eulerAngles;
 
 		public Vector3 position { get; set; }
 
-		public Transform parent
-		{
-			get { return parentT; }
-			set
-			{
-				if (parentT != null) parentT.children.Remove(this);
-				parentT = value;
-				if (value != null) value.children.Add(this);
-			}
-		}
-
-		// A direct child of that name.
-		public Transform Find(string name)
-		{
-			foreach (Transform t in children)
-				if (!t.destroyed && t.go.name == name) return t;
-			return null;
-		}
+		// A direct child of that name: none here, as no scene or prefab gives an object children.
+		public Transform Find(string name) { return null; }
 
 		public void Rotate(Vector3 eulerAngles)
 		{

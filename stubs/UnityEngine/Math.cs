@@ -32,12 +32,43 @@ namespace UnityEngine
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
+		public static Vector3 zero { get { return new Vector3(); } }
+
+		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
+
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
+
+		internal static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			float dx = a.x - b.x, dy = a.y - b.y, dz = a.z - b.z;
 			return (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
+		}
+	}
+
+	public struct Ray
+	{
+		internal Vector3 origin, direction;
+
+		public Vector3 GetPoint(float distance)
+		{
+			return new Vector3(origin.x + direction.x * distance, origin.y + direction.y * distance, origin.z + direction.z * distance);
+		}
+	}
+
+	public struct Plane
+	{
+		readonly Vector3 normal, point;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal; point = inPoint; }
+
+		// enter: how far along the ray it meets the plane; false when the ray runs parallel or away from it.
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float along = Vector3.Dot(normal, ray.direction);
+			enter = along == 0f ? 0f : (Vector3.Dot(normal, point) - Vector3.Dot(normal, ray.origin)) / along;
+			return enter > 0f;
 		}
 	}
 

@@ -24,9 +24,12 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindObjectOfType(typeof(T)); }
 
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
-
-		internal Object ShallowCopy() { return (Object)MemberwiseClone(); }
+		// Only prefabs are instantiated, and Resources loads none here: null throws, as in Unity.
+		public static Object Instantiate(Object original)
+		{
+			if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
+			throw new NotSupportedException("The engine's stand-in copies no objects.");
+		}
 
 		static bool IsAlive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine), written for this project: renderers, materials, textures,
 // animations and the other assets. Nothing is drawn; the values are kept.
+using System;
 using System.Collections.Generic;
 using System.Text;
 
@@ -28,7 +29,32 @@ namespace UnityEngine
 		}
 	}
 
-	public class Camera : Behaviour { }
+	public class Camera : Behaviour
+	{
+		// The camera of the object tagged "MainCamera".
+		public static Camera main
+		{
+			get
+			{
+				GameObject g = GameObject.FindGameObjectWithTag("MainCamera");
+				return g != null ? g.GetComponent<Camera>() : null;
+			}
+		}
+
+		// A perspective camera with Unity's default 60° vertical field of view over the whole screen, looking
+		// along its local z axis, turned as Unity turns it by its Euler angles: about z, then x, then y.
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float tan = (float)Math.Tan(Math.PI / 6);
+			Vector3 d = new Vector3((2f * position.x / Screen.width - 1f) * tan * Screen.width / Screen.height, (2f * position.y / Screen.height - 1f) * tan, 1f);
+			Vector3 e = transform.eulerAngles * (float)(Math.PI / 180);
+			float sx = (float)Math.Sin(e.x), cx = (float)Math.Cos(e.x), sy = (float)Math.Sin(e.y), cy = (float)Math.Cos(e.y), sz = (float)Math.Sin(e.z), cz = (float)Math.Cos(e.z);
+			d = new Vector3(d.x * cz - d.y * sz, d.x * sz + d.y * cz, d.z);
+			d = new Vector3(d.x, d.y * cx - d.z * sx, d.y * sx + d.z * cx);
+			d = new Vector3(d.x * cy + d.z * sy, d.y, d.z * cy - d.x * sy);
+			return new Ray { origin = transform.position, direction = d * (1f / Vector3.Distance(d, Vector3.zero)) };
+		}
+	}
 
 	public class Material : Object
 	{

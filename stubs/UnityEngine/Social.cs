@@ -2,8 +2,11 @@
 // Calls are logged. Sign-in succeeds when a platform has been installed as Active (it answers on the next
 // frame); scores and progress report as sent while the local user is signed in.
 using System;
+using System.Runtime.CompilerServices;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.StandIn;
+
+[assembly: InternalsVisibleTo("GooglePlayGames")]
 
 namespace UnityEngine
 {

@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly string _url;
 		byte[] _bytes = new byte[0];
@@ -60,15 +60,11 @@ namespace UnityEngine
 		// null on success.
 		public string error { get { return _error; } }
 
-		public byte[] bytes { get { return _bytes; } }
-
 		public string text { get { return Encoding.UTF8.GetString(_bytes); } }
 
 		// A new texture on each read, as in Unity.
 		public Texture2D texture { get { return Texture2D.FromImage(_bytes); } }
 
 		public Texture2D textureNonReadable { get { return Texture2D.FromImage(_bytes); } }
-
-		public void Dispose() { }
 	}
 }

@@ -35,7 +35,8 @@ namespace Torlara.Runtime {
 
 		/// <summary>
 		/// Displays report on Paused before the session ends. A resume re-initializes the SDK when
-		/// the pause left it in Standby.
+		/// the pause left it in Standby, and returns it to Initialized when the pause had nothing to
+		/// end (Closing, campaign kept).
 		/// </summary>
 		void OnApplicationPause(bool pause) {
 			if(quit) return;
@@ -48,6 +49,8 @@ namespace Torlara.Runtime {
 				paused = false;
 				if(SDK.IsSDKState(SDK.SDKState.Standby)) {
 					SDK.ReInit();
+				} else if(SDK.IsSDKState(SDK.SDKState.Closing)) {
+					SDK.SetSDKState(SDK.SDKState.Initialized);
 				}
 				Events.Resumed();
 			}

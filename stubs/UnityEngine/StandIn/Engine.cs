@@ -52,13 +52,11 @@ namespace UnityEngine.StandIn
 			get { lock (androidCalls) return androidCalls.ToList().AsReadOnly(); }
 		}
 
-		// True once OnApplicationQuit has been sent; a RunFrames or RunUntil that is running stops then.
-		public static bool HasQuit { get { return quit; } }
-
 		// Destroys every object without messages and clears all engine state.
 		public static void Reset()
 		{
 			mainThread = Thread.CurrentThread.ManagedThreadId;
+			SynchronizationContext.SetSynchronizationContext(new MainLoop());
 			lock (posted) posted.Clear();
 			foreach (GameObject g in Objects())
 			{
@@ -81,12 +79,15 @@ namespace UnityEngine.StandIn
 			clock.Restart();
 			lastReal = 0;
 			quit = false;
+			Input.pressed = false;
+			Input.releasedFrame = -1;
 		}
 
 		// One frame on the calling thread: posted actions, Start, Update, coroutines, OnGUI, Destroy.
 		public static void Frame()
 		{
 			mainThread = Thread.CurrentThread.ManagedThreadId;
+			SynchronizationContext.SetSynchronizationContext(new MainLoop());
 			frameCount++;
 			double now = clock.Elapsed.TotalSeconds;
 			deltaTime = (float)(now - lastReal) * timeScale;
@@ -162,7 +163,22 @@ namespace UnityEngine.StandIn
 			lock (posted) posted.Enqueue(action);
 		}
 
+		// The main thread's context, as Unity's: async replies (WebClient's) come back on the frame loop.
+		sealed class MainLoop : SynchronizationContext
+		{
+			public override void Post(SendOrPostCallback d, object state) { Engine.Post(() => d(state)); }
+		}
+
 		public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
+
+		// The touch (or left mouse button) pointer, in screen pixels from the bottom left; a release is a tap
+		// for the GUI buttons under it in the next frame.
+		public static void Pointer(float x, float y, bool pressed)
+		{
+			if (Input.pressed && !pressed) Input.releasedFrame = frameCount + 1;
+			Input.mousePosition = new Vector3(x, y, 0f);
+			Input.pressed = pressed;
+		}
 
 		public static void Quit()
 		{
@@ -297,8 +313,6 @@ namespace UnityEngine.StandIn
 					StopCoroutines(c as MonoBehaviour, co => true);
 				}
 			}
-			foreach (Transform child in g.transform.children.ToArray())
-				if (child.go.activeSelfFlag && !child.destroyed) Activated(child.go, active);
 		}
 
 		internal static Object FindObjectOfType(Type type)
@@ -337,7 +351,6 @@ namespace UnityEngine.StandIn
 			Component c = obj as Component;
 			if (g != null)
 			{
-				foreach (Transform child in g.transform.children.ToArray()) DestroyNow(child.go);
 				bool active = g.activeInHierarchy;
 				Component[] all = g.components.ToArray();
 				foreach (Component each in all)
@@ -348,7 +361,6 @@ namespace UnityEngine.StandIn
 					each.destroyed = true;
 					StopCoroutines(each as MonoBehaviour, co => true);
 				}
-				g.transform.parent = null;
 				g.destroyed = true;
 				lock (objects) objects.Remove(g);
 			}
@@ -363,54 +375,6 @@ namespace UnityEngine.StandIn
 			}
 			else obj.destroyed = true;
 			lock (kept) kept.Remove(obj);
-		}
-
-		// A copy of the object; a game object is copied with its children and components, whose Awake and
-		// OnEnable then run.
-		internal static Object Instantiate(Object original)
-		{
-			if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
-			GameObject g = original as GameObject;
-			Component c = original as Component;
-			if (g == null && c == null)
-			{
-				Object copy = original is Material ? new Material((Material)original) : original.ShallowCopy();
-				copy.destroyed = false;
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
-			GameObject source = g ?? c.go;
-			GameObject clone = Copy(source, null);
-			clone.name = source.name + "(Clone)";
-			if (clone.activeInHierarchy) Activated(clone, true);
-			return g != null ? (Object)clone : clone.components[source.components.IndexOf(c)];
-		}
-
-		static GameObject Copy(GameObject source, Transform parent)
-		{
-			GameObject g = new GameObject(source.name);
-			g.tag = source.tag;
-			g.activeSelfFlag = source.activeSelfFlag;
-			g.transform.position = source.transform.position;
-			g.transform.eulerAngles = source.transform.eulerAngles;
-			g.transform.parent = parent;
-			foreach (Component c in source.components)
-			{
-				if (c is Transform || c.destroyed) continue;
-				Component copy = (Component)c.ShallowCopy();
-				copy.go = g;
-				copy.awoken = copy.started = false;
-				Renderer r = copy as Renderer;
-				if (r != null)
-				{
-					r.shared = ((Renderer)c).instance ?? ((Renderer)c).shared;
-					r.instance = null;
-				}
-				g.components.Add(copy);
-			}
-			foreach (Transform child in source.transform.children.ToArray())
-				if (!child.destroyed) Copy(child.go, g.transform);
-			return g;
 		}
 
 		// ---- coroutines ----

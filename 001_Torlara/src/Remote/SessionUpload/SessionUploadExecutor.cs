@@ -34,11 +34,12 @@ namespace Torlara.Remote.SessionUpload{
 		}
 
 		/// <summary>
-		/// Anything but "success" equal to "true", including an empty reply, counts as a failure.
+		/// Anything but "success" equal to "true", including an error, a cancel or an empty reply,
+		/// counts as a failure.
 		/// Non-empty replies are passed on as content.
 		/// </summary>
 		private void HandleOnUploadStringCompleted(object sender, UploadStringCompletedEventArgs e){
-			if(!string.IsNullOrEmpty(e.Result)){
+			if(e.Error == null && !e.Cancelled && !string.IsNullOrEmpty(e.Result)){
 				JSONObject json = new JSONObject(e.Result);
 
 				if(json["success"].ToString() == "true"){

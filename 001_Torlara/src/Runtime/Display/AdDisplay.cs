@@ -83,7 +83,7 @@ namespace Torlara.Runtime.Display
         {
             isDeactivated = false;
 
-            // The existing set is kept, so durations build up across deactivate/activate cycles.
+            // A set is kept until it is reported, so each report holds only the time since the last.
             viewershipSet = viewershipSet ?? new DisplayViewershipSet();
             // The default entry is the first one added to an empty set, so it sits at index 0,
             // where ChangeToDefaultViewership points. The ad index is id minus one, e.g. id 1
@@ -259,8 +259,9 @@ namespace Torlara.Runtime.Display
 
             Domain.Ads.Campaign.Events.OnImpressionsFullyConsumed -= HandleOnCampaignExhausted;
             Cache.Events.OnAdCached -= HandleOnAdCached;
-            // Listeners receive the live set with its accumulated durations.
+            // Listeners receive the set of this activation; the next activation starts a new one.
             Events.AdDisplayDeactivated(viewershipSet);
+            viewershipSet = null;
 
             StopUpdater();
         }

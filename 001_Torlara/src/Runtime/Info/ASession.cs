@@ -26,8 +26,8 @@ namespace Torlara.Runtime.Info {
 
 		int level;
 		/// <summary>
-		/// The latest report of each display in the current level, keyed by its live set and
-		/// copied when reported; and the sets among them that showed an ad for a while.
+		/// The report of each display activation in the current level, keyed by its set and copied
+		/// when reported; and the sets among them that showed an ad for a while.
 		/// </summary>
 		Dictionary<DisplayViewershipSet, object> reports = new Dictionary<DisplayViewershipSet, object>();
 		HashSet<DisplayViewershipSet> showedAds = new HashSet<DisplayViewershipSet>();
