@@ -1,7 +1,6 @@
 // Stand-in for the App42 service's storage API: JSON documents per database and collection, kept in memory.
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using com.shephertz.app42.paas.sdk.csharp.StandIn;
 
 namespace com.shephertz.app42.paas.sdk.csharp.storage
@@ -38,26 +37,15 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 
 	public class Storage : App42Response
 	{
-		readonly string dbName, collectionName;
 		readonly List<JSONDocument> docs;
 
-		internal Storage(string dbName, string collectionName, List<JSONDocument> docs)
+		internal Storage(List<JSONDocument> docs)
 		{
-			this.dbName = dbName;
-			this.collectionName = collectionName;
 			this.docs = docs;
 			totalRecords = docs.Count;
 		}
 
 		public IList<JSONDocument> GetJsonDocList() { return docs; }
-
-		public override string ToString()
-		{
-			var json = new StringBuilder("{\"app42\":{\"response\":{\"success\":true,\"storage\":{\"dbName\":")
-				.Append(LitJson.JsonMapper.ToJson(dbName)).Append(",\"collectionName\":").Append(LitJson.JsonMapper.ToJson(collectionName))
-				.Append(",\"jsonDoc\":[").Append(string.Join(",", docs.Select(d => d.GetJsonDoc()).ToArray()));
-			return json.Append("]}}}}").ToString();
-		}
 
 		public class JSONDocument
 		{
@@ -89,7 +77,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 				App42StandIn.Fail(callBack, App42StandIn.BadRequest, 400, "Passed JSON string is not valid.");
 				return;
 			}
-			App42StandIn.Succeed(callBack, new Storage(dbName, collectionName, new List<Storage.JSONDocument> { new Storage.JSONDocument(json) }));
+			App42StandIn.Succeed(callBack, new Storage(new List<Storage.JSONDocument> { new Storage.JSONDocument(json) }));
 		}
 
 		public void FindDocumentByKeyValue(string dbName, string collectionName, string key, string value, App42CallBack callBack)
@@ -186,7 +174,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 			if (docs.Count == 0)
 				NotFound(dbName, collectionName, callBack);
 			else
-				App42StandIn.Succeed(callBack, new Storage(dbName, collectionName, docs));
+				App42StandIn.Succeed(callBack, new Storage(docs));
 		}
 
 		static void NotFound(string dbName, string collectionName, App42CallBack callBack)

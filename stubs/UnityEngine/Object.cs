@@ -18,7 +18,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
-		public static void DontDestroyOnLoad(Object target) { Engine.DontDestroy(target); }
+		// No scene is ever loaded here, so every object already outlives the scene it was made in.
+		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type) { return Engine.FindObjectOfType(type); }
 

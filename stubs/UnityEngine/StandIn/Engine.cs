@@ -16,11 +16,11 @@ namespace UnityEngine.StandIn
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<Object> toDestroy = new List<Object>();
-		static readonly HashSet<Object> kept = new HashSet<Object>();
 		static readonly Queue<Action> posted = new Queue<Action>();
 		static readonly List<string> androidCalls = new List<string>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static readonly Stopwatch clock = Stopwatch.StartNew();
+		static readonly MainLoop mainLoop = new MainLoop();
 		static int mainThread;
 		static double lastReal;
 		static bool quit;
@@ -56,7 +56,7 @@ namespace UnityEngine.StandIn
 		public static void Reset()
 		{
 			mainThread = Thread.CurrentThread.ManagedThreadId;
-			SynchronizationContext.SetSynchronizationContext(new MainLoop());
+			SynchronizationContext.SetSynchronizationContext(mainLoop);
 			lock (posted) posted.Clear();
 			foreach (GameObject g in Objects())
 			{
@@ -67,7 +67,6 @@ namespace UnityEngine.StandIn
 			foreach (Coroutine c in routines) c.done = true;
 			routines.Clear();
 			toDestroy.Clear();
-			lock (kept) kept.Clear();
 			PlayerPrefs.Clear();
 			lock (androidCalls) androidCalls.Clear();
 			Social.Active = null;
@@ -87,7 +86,7 @@ namespace UnityEngine.StandIn
 		public static void Frame()
 		{
 			mainThread = Thread.CurrentThread.ManagedThreadId;
-			SynchronizationContext.SetSynchronizationContext(new MainLoop());
+			SynchronizationContext.SetSynchronizationContext(mainLoop);
 			frameCount++;
 			double now = clock.Elapsed.TotalSeconds;
 			deltaTime = (float)(now - lastReal) * timeScale;
@@ -327,11 +326,6 @@ namespace UnityEngine.StandIn
 			return null;
 		}
 
-		internal static void DontDestroy(Object target)
-		{
-			if (!ReferenceEquals(target, null)) lock (kept) kept.Add(target);
-		}
-
 		// Destruction happens at the end of the frame.
 		internal static void Destroy(Object obj)
 		{
@@ -374,7 +368,6 @@ namespace UnityEngine.StandIn
 				StopCoroutines(c as MonoBehaviour, co => true);
 			}
 			else obj.destroyed = true;
-			lock (kept) kept.Remove(obj);
 		}
 
 		// ---- coroutines ----
