@@ -436,6 +436,6 @@ public class GameServicesTests : IDisposable
 		DailyWinnerDetails.GetInstance();
 		DailyWinnerDetails.PreviousData["CSK"] = "MI";
 		Assert.Same(DailyWinnerDetails.GetInstance(), GenerateSingleton<DailyWinnerDetails>.GetInstance());
-		Assert.Empty(DailyWinnerDetails.PreviousData);
+		Assert.Equal("MI", DailyWinnerDetails.PreviousData["CSK"]);
 	}
 }

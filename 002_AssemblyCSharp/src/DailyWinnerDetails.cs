@@ -18,9 +18,10 @@ public class DailyWinnerDetails
     public static ArrayList HitOutWinners { get; set; }
     public DailyWinnerDetails()
     {
-        // Creating any instance resets the shared PreviousData and HitOutWinners for everyone.
-        PreviousData = new Dictionary<string, string>();
-        HitOutWinners = new ArrayList();
+        // Creating an instance creates the shared PreviousData and HitOutWinners only when they
+        // are missing, so data already stored in them stays.
+        PreviousData = PreviousData ?? new Dictionary<string, string>();
+        HitOutWinners = HitOutWinners ?? new ArrayList();
     }
 
     static DailyWinnerDetails()
@@ -32,9 +33,8 @@ public class DailyWinnerDetails
 
     public static DailyWinnerDetails GetInstance()
     {
-        // Every GetInstance call discards previously stored PreviousData before returning the
-        // singleton.
-        PreviousData = new Dictionary<string, string>();
+        // PreviousData is created on the first call only; later calls keep what is stored in it.
+        PreviousData = PreviousData ?? new Dictionary<string, string>();
         return GenerateSingleton<DailyWinnerDetails>.GetInstance();
     }
     public void ClearPreviousData()
