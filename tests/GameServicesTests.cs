@@ -211,7 +211,7 @@ public class GameServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void G13_PushResponseSetsTheCoinsOfADailyPushOnly()
+	public void G13_PushResponseAddsTheCoinsOfADailyPushOnly()
 	{
 		App42API.BuildPushNotificationService().StoreDeviceToken("player-1", "t", "Android", null);
 		game.Manager.Total_Coins = 10;
@@ -219,8 +219,8 @@ public class GameServicesTests : IDisposable
 		Engine.RunFrames(2);
 		Assert.Equal(10, game.Manager.Total_Coins);
 		App42API.BuildPushNotificationService().SendPushMessageToAll("Daily*700", new PushResponse());
-		Assert.True(game.RunUntil(() => game.Manager.Total_Coins == 700));
-		Assert.Equal(700, PlayerPrefs.GetInt("Initial_coin"));
+		Assert.True(game.RunUntil(() => game.Manager.Total_Coins == 710));
+		Assert.Equal(710, PlayerPrefs.GetInt("Initial_coin"));
 	}
 
 	[Fact]

@@ -111,9 +111,9 @@ public class PushResponse : App42CallBack
                         
                         case RewardType.Daily:
                             {
-                                // Replaces the coin total rather than adding to it, and writes it
-                                // to device storage so it outlasts a restart.
-                                GameManager.SharedInstance.Total_Coins = value;
+                                // Adds the reward to the coin total, and writes it to device
+                                // storage so it outlasts a restart.
+                                GameManager.SharedInstance.Total_Coins = GameManager.SharedInstance.Total_Coins + value;
 
                                 PlayerPrefs.SetInt("Initial_coin", GameManager.SharedInstance.Total_Coins);
                                 
