@@ -80,6 +80,13 @@ public class GameServicesTests : IDisposable
 		new RewardAPI(GameManager.sp).FetchRewards();
 		Assert.True(game.RunUntil(() => !game.Loading.isLoaderOn && !game.Loading.isLoaderForIPLOn));
 		Assert.Empty(RewardAPI.RewardList);
+
+		// Another user's files only: the listing succeeds and the loader goes off as well.
+		App42StandIn.AddFile("Holiday", "someone-else", Picture, "not a reward");
+		game.Loading.SetLoader(true);
+		new RewardAPI(GameManager.sp).FetchRewards();
+		Assert.True(game.RunUntil(() => !game.Loading.isLoaderOn));
+		Assert.Empty(RewardAPI.RewardList);
 	}
 
 	[Fact]

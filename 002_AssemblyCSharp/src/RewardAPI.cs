@@ -26,6 +26,9 @@ public class RewardAPI :IReward{
 			Upload uploadObj =(Upload)upload;
 			
 			IList<Upload.File> fileList = uploadObj.GetFileList();
+			if(IGameLoading._loadingmanager!=null){
+				IGameLoading._loadingmanager.SetLoader(false);
+			}
 			
 			for (int i=0;i<fileList.Count;i++)
 			{	
@@ -41,9 +44,6 @@ public class RewardAPI :IReward{
 					if(fileList[i].description.StartsWith("com.shephertz.app42"))
 						continue;
 					_reward.ServerAddress0fRewardImage=fileList[i].GetUrl();
-					if(IGameLoading._loadingmanager!=null){
-						IGameLoading._loadingmanager.SetLoader(false);
-					}
 					// The static url is overwritten on each match, so it ends up holding the last
 					// accepted file's address.
 					url=fileList[i].GetUrl();
