@@ -255,12 +255,12 @@ public class GameTournamentTests
 	{
 		Prefs("currentDateFromServer", TODAY, "isTodayTimeOver", 0);
 		Add(DAILY, "{'id':'p1','userName':'Ravi','dailyRuns':'55','registeredTeam':'C','previousDayRegisteredTeam':'A','isUserRegistered':'True'," +
-			"'isPlayedCurrentT20':'False','isUserGetReward':'True','SelectedGroup':'1','IPLWicketCountSET':'2','IPLNoOfOversDoneSET':'3','iplPowerUps':'12'}");
+			"'isPlayedCurrentT20':'False','isUserGetReward':'False','SelectedGroup':'1','IPLWicketCountSET':'2','IPLNoOfOversDoneSET':'3','iplPowerUps':'12'}");
 		Season("p1", 355, 5);
 		M.CallBeforeSettingT20_FIXTURE_SCREEN();
 
 		Assert.True(game.RunUntil(() => PlayerPrefs.GetInt("UserPreviousIPlRuns") == 300));
-		Assert.Equal(new object[] { "yes", "C", "A", "yes", "no", 1, 1, 55, 12, 2, 3 }, new object[] { PlayerPrefs.GetString("Registered"),
+		Assert.Equal(new object[] { "yes", "C", "A", "no", "no", 1, 1, 55, 12, 2, 3 }, new object[] { PlayerPrefs.GetString("Registered"),
 			PlayerPrefs.GetString("registeredTeam"), PlayerPrefs.GetString("previousDayRegisteredTeam"), PlayerPrefs.GetString("isUserGetReward"),
 			PlayerPrefs.GetString("isPlayedCurrentT20"), PlayerPrefs.GetInt("SelectedGroup"), GameManager.SelectedGroup,
 			PlayerPrefs.GetInt("IPLCurrentMatchRunsSET"), PlayerPrefs.GetInt("IPLTotal_PowerUp"), PlayerPrefs.GetInt("IPLWicketCountSET"),
