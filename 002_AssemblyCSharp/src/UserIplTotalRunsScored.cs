@@ -637,9 +637,8 @@ public class UserIplTotalRunsScored : App42CallBack
 							_data.name = dataTable["name"] as string;
 						}
 						
-						// Unlike the other fields, "total" is read without a key check, so a
-						// document without it ends parsing through the catch.
-						_data.runs = int.Parse(dataTable["total"] as string);
+						// A missing or non-numeric "total" gives 0 runs.
+						_data.runs = dataTable.GetIntObject("total");
 						
 						
 						// FB user image
@@ -765,10 +764,10 @@ public class UserIplTotalRunsScored : App42CallBack
 							
 							
 						}
+						else { DailyWinnerDetails.HitOutWinners = new System.Collections.ArrayList(); }
 						
 						
-						// If a document has no "HitOutWinner", winners from an earlier reply are
-						// added again.
+						// A document without "HitOutWinner" has no winners.
 						foreach (object item in DailyWinnerDetails.HitOutWinners)
 						{
 							LeaderBoardData _data = new LeaderBoardData();
