@@ -352,13 +352,13 @@ public class GameAccountsTests
 		}
 	}
 
-	// A runs value that is not a number leaves the list as it was (the sort by runs is G7's).
+	// A runs value that is not a number sorts as 0 runs (the sort by runs is G7's).
 	[Fact]
 	public void LeaderBoard_SortByRuns()
 	{
 		LeaderBoardManager.playerdatalist = new List<PlayerDatabase> {
 			new PlayerDatabase { id = "a", runs = "900" }, new PlayerDatabase { id = "b", runs = "1000" }, new PlayerDatabase { id = "d", runs = null } };
 		LeaderBoardManager.GetSortedLeaderBoard();
-		Assert.Equal(new[] { "a", "b", "d" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
+		Assert.Equal(new[] { "b", "a", "d" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
 	}
 }

@@ -52,9 +52,8 @@ namespace com.csharp.ixnorix
 						playerD.Usename =  hashtable["Usename"] as string;
 						playerD.coins =  hashtable["coins"] as string;
 						playerD.runs =  hashtable["runs"] as string;
+						playerD.typeOfLogin =  hashtable["typeOfLogin"] as string;
 						
-						// typeOfLogin is never read from the document here, so this check depends
-						// only on the PlayerDatabase default.
 						if(playerD.typeOfLogin == "facebookUser")
 						{
 							try{

@@ -39,9 +39,8 @@ namespace com.csharp.ixnorix
 					return;
 				}
 				
-				// int.Parse throws on a null or non-numeric runs value; the empty catch below then
-				// swallows it and the list stays unsorted, with no picture downloads started.
-				var NewList = playerdatalist.OrderByDescending(pair=>(int.Parse(pair.runs) ));
+				// A null or non-numeric runs value sorts as 0 runs.
+				var NewList = playerdatalist.OrderByDescending(pair=>{ int runs = 0; return int.TryParse(pair.runs, out runs) ? runs : 0; });
 				// Each entry is copied so that objects already handed to the canvas, whose
 				// pictures are being filled in, are not changed by the reordering.
 				templayerlist = new List<PlayerDatabase>();
@@ -67,8 +66,7 @@ namespace com.csharp.ixnorix
 					templayerlist.Add(playerdata)  ;
 				}
 				
-				// The shared list is replaced only after every copy succeeds, so a parse failure
-				// leaves the previous list in place.
+				// The shared list is replaced only after every entry is copied.
 				playerdatalist = templayerlist;
 				
 				foreach(PlayerDatabase val  in playerdatalist)
