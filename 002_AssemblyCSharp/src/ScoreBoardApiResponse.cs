@@ -13,14 +13,16 @@ public class ScoreBoardApiResponse : XTPLCallBack
 {
 	#region implemented abstract members of XTPLCallBack
 	/// <summary>
-	/// The bytes are decoded as ASCII before MiniJSON parses them into a Hashtable.
+	/// The bytes are decoded as UTF-8 before MiniJSON parses them into a Hashtable; a body that is
+	/// not a JSON object leaves the store as it was.
 	/// </summary>
 	public void OnSucess (byte[] result)	
 	{
 		object loclock=new object();
 		lock(loclock){
-		string t=Encoding.ASCII.GetString(result);
+		string t=Encoding.UTF8.GetString(result);
 		Hashtable hash=MiniJSON.jsonDecode(t) as Hashtable;
+		if(hash==null) return;
 		// Status is copied before the key check, so a response without it overwrites the previous
 		// status with whatever GetObject gives back.
 		ScoreBoardDatabase.scoreBoardDatabase.match_status=hash.GetObject("match_status") as string;

@@ -10,14 +10,14 @@ public class TimeStripApiResponse : XTPLCallBack
 {
 
     /// <summary>
-    /// Called with the raw reply bytes; the text is read as ASCII, so any non-ASCII characters in
-    /// titles become '?'.
+    /// Called with the raw reply bytes; the text is read as UTF-8, so titles keep their non-ASCII
+    /// characters.
     /// </summary>
     public void OnSucess(byte[] result)
     {
 
         
-		string jsonstring = Encoding.ASCII.GetString(result);
+		string jsonstring = Encoding.UTF8.GetString(result);
 
         // The undecoded reply text is kept as it arrived, before any parsing.
         PhotoPicker.responseofTimeApiStrip = jsonstring;

@@ -25,9 +25,8 @@ namespace com.csharp.ixnorix
 					// The loaded flag is cleared before parsing, and nothing on this path ever
 					// sets it back to true.
 					GameManager.isLoadedLiveScoreAPICallerData = false;
-					// ASCII decoding turns any non-ASCII byte into '?', so accented names or
-					// symbols are lost.
-					string response = System.Text.Encoding.ASCII.GetString (result);
+					// The reply is UTF-8, so accented names and symbols are kept.
+					string response = System.Text.Encoding.UTF8.GetString (result);
 					Hashtable hashtable = MiniJSON.jsonDecode(response) as Hashtable;	
 					// Read before the key check, so a missing key leaves match_status null on the
 					// main database while the strip database gets "1".
