@@ -139,9 +139,11 @@ public class CallCustomCode : MonoBehaviour {
 		jsonBody.Add("Company", (JObject)"Shephertz");
 		jsonBody.Add("name", (JObject)"torberen");
 		try {
-			// Exceptions while sending are swallowed. Errors sent to the callback are only logged.
+			// Exceptions while sending go to the callback's OnException, like the errors sent to
+			// it, and are logged.
 			cservice.RunJavaCode(name, jsonBody, new CustomCallBacknew());
-		} catch (Exception) {
+		} catch (Exception e) {
+			new CustomCallBacknew().OnException(e);
 		}
 	}
 }

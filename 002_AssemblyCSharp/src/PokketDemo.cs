@@ -33,7 +33,7 @@ public class PokketDemo : MonoBehaviour {
 	void Update () {
 	}
 	public void coinsResponseListener(string coinsEarned1) {
-		print("coins Earned devuser"+ coinsEarned);
+		print("coins Earned devuser"+ coinsEarned1);
 		coinsEarned = int.Parse(coinsEarned1);
 		GameManager.SharedInstance.Total_Coins = GameManager.SharedInstance.Total_Coins + coinsEarned;
 		PlayerPrefs.SetInt("Initial_coin",GameManager.SharedInstance.Total_Coins);

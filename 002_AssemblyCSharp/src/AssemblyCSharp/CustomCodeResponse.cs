@@ -14,7 +14,8 @@ public class CustomCodeResponse : App42CallBack
 	}
 	public void OnSuccess(object response){
 			
-		// A successful response never sets result; only OnException changes it.
+		// Holds the response's string form, as OnException holds the error's.
+		result=response.ToString();
 		if(response is SimpleJSON.JObject)
 		{
 			JObject obj=(JObject)response;
