@@ -128,11 +128,13 @@ public class GameInGameTests
 		Engine.Frame();
 	}
 
-	// As the in-game HUD would: BannersGUI once a frame until the banner is gone.
+	// As the in-game HUD would: BannersGUI once a frame until the banner is gone (a live-match banner: its own
+	// board alone, no hold).
 	[Theory]
 	[InlineData(BANNERS.BANNER_BATSMAN_DETAILS, 26, 1.4f)]
 	[InlineData(BANNERS.BANNER_BOWLER_DETAILS, 26, 1.4f)]
 	[InlineData(BANNERS.BANNER_OPENING_BATSMEN, 111, 3f)]
+	[InlineData(BANNERS.BANNERS_LIVEMATCH_DETAILS, 15, 0f)]
 	public void G19_BannersSlideInHoldThenSlideOutToNone(BANNERS banner, int callsToSlideIn, float hold)
 	{
 		Banners banners = new GameObject("Banners").AddComponent<Banners>();

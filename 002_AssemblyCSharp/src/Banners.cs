@@ -34,7 +34,7 @@ public class Banners : MonoBehaviour
 
 	public void BannersGUI()
 	{
-		if(_currentBanner!= null && currentBanner!=BANNERS.NONE && !upsideflag)
+		if(_currentBanner!= null && currentBanner!=BANNERS.NONE && !upsideflag && !liveMatchFlag)
 		{
 			// The group starts off-screen at x = 960 and slides left as the offset grows, e.g. an
 			// offset of 550 puts it at x = 410.
@@ -46,7 +46,7 @@ public class Banners : MonoBehaviour
 			gui.EndGroup();
 			updateBanner();
 		}
-		if(_currentBanner!= null && currentBanner!=BANNERS.NONE && upsideflag)
+		if(_currentBanner!= null && currentBanner!=BANNERS.NONE && upsideflag && !liveMatchFlag)
 		{
 			// This variant slides up from y = 640 by the offset and is used when upsideflag is
 			// set.
@@ -56,8 +56,8 @@ public class Banners : MonoBehaviour
 			gui.EndGroup();
 			updateBanner2();
 		}
-		// This check does not exclude upsideflag, so a live-match banner can draw alongside one of
-		// the branches above.
+		// A live-match banner draws on this board alone, whatever upsideflag holds; the two boards
+		// above skip it.
 		if(_currentBanner!= null && currentBanner!=BANNERS.NONE && liveMatchFlag)
 		{
 			UnityEngine.Debug.Log("BannersGUIliveMatchFlag>>"+liveMatchFlag + " currentBanner >>>"+currentBanner); 
