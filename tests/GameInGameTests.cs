@@ -237,9 +237,19 @@ public class GameInGameTests
 		Color clear = plane.material.color;
 		clear.a = 0f;
 		plane.material.color = clear;
+		// At the real frame rate (frames about 10 ms apart) the plane fades in over frames, and stays a colour.
+		Time.timeScale = 1f;
+		Engine.Frame();
 		plane.gameObject.AddComponent<FadeIN>();
-		Assert.True(game.RunUntil(() => plane.material.color.a >= 0.56f));
+		int frames = 0;
+		for (; plane.material.color.a < 0.56f && frames < 500; frames++)
+		{
+			Engine.Frame();
+			Thread.Sleep(10);
+		}
+		Assert.InRange(frames, 3, 499);
 		float alpha = plane.material.color.a;
+		Assert.InRange(alpha, 0.56f, 1f);
 		Engine.RunFrames(5);
 		Assert.Equal(alpha, plane.material.color.a);
 	}
