@@ -111,13 +111,14 @@ public partial class InGamecontroller : MonoBehaviour {
                 PlayerPrefs.SetInt("isFunModeSET",1);
 			}
 			
-			if(GameManager.SharedInstance.isFunMode || GameManager.SharedInstance.isPlayingWeekly_Tournament || GameManager.SharedInstance.isPlayingIPL)
+			// The weekly tournament's saved stadium is already placed above.
+			if(GameManager.SharedInstance.isFunMode || GameManager.SharedInstance.isPlayingIPL)
 			{
 				Instantiate(Resources.Load("Prefabs/Stadium/"+GameManager.SharedInstance.GROUND[PlayerPrefs.GetInt(DataPrefix+"GroundIndex")]) as GameObject) ;
 				
 				RenderSettings.skybox = Resources.Load("SkyBox/StarryNight Skybox") as Material;
 				
-			}else{
+			}else if(!GameManager.SharedInstance.isPlayingWeekly_Tournament){
 				
 				Instantiate(Resources.Load("Prefabs/Stadium/"+GameManager.SharedInstance.GROUND[PlayerPrefs.GetInt(FunDataPrefix+"GroundIndexSET")]) as GameObject) ;
 				
