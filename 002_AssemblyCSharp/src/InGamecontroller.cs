@@ -129,10 +129,10 @@ public partial class InGamecontroller : MonoBehaviour {
 			}
 			
 			
-			// If no mode flag was ever saved under the SET keys, all three modes read as false.
-			// The batting side is then copied back under the plain DataPrefix key so later reads
-			// of that key agree.
-			if(PlayerPrefs.GetInt(FunDataPrefix+"isBowlingOnlySET") == 0 && PlayerPrefs.GetInt(FunDataPrefix+"isBattingOnlySET") == 0 && PlayerPrefs.GetInt(FunDataPrefix+"isBattingBowlingSET") == 0)
+			// When a mode flag was saved under the SET keys, the modes and the batting side come
+			// from them. The batting side is then copied back under the plain DataPrefix key so
+			// later reads of that key agree.
+			if(PlayerPrefs.GetInt(FunDataPrefix+"isBowlingOnlySET") != 0 || PlayerPrefs.GetInt(FunDataPrefix+"isBattingOnlySET") != 0 || PlayerPrefs.GetInt(FunDataPrefix+"isBattingBowlingSET") != 0)
 			{
 				isBowlingOnly = (PlayerPrefs.GetInt(FunDataPrefix+"isBowlingOnlySET") == 0) ? false : true;
 				isBattingOnly = (PlayerPrefs.GetInt(FunDataPrefix+"isBattingOnlySET") == 0) ? false : true;	
@@ -143,8 +143,8 @@ public partial class InGamecontroller : MonoBehaviour {
 			}
 			else
 			{
-				// At least one SET mode flag exists, so the mode comes from the plain DataPrefix
-				// keys instead.
+				// No SET mode flag was saved, so the mode comes from the plain DataPrefix keys
+				// instead.
 				isBowlingOnly = (PlayerPrefs.GetInt(DataPrefix+"isBowlingOnly") == 0) ? false : true;
 				isBattingOnly = (PlayerPrefs.GetInt(DataPrefix+"isBattingOnly") == 0) ? false : true;	
 				isBattingBowling  = (PlayerPrefs.GetInt(DataPrefix+"isBattingBowling") == 0) ? false : true;
