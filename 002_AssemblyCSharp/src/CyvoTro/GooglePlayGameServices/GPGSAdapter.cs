@@ -65,8 +65,8 @@ namespace CyvoTro.GooglePlayGameServices
                 Social.localUser.Authenticate((bool success_) =>
                 {
                     Debug.Log("---- Authenticate: " + success_);
-                    if (methodCallback) { GPGSMediator.Instance.ShowLeaderBoard(); }
-                    if (methodCalled) { Social.ShowAchievementsUI(); }
+                    if (success_ && methodCallback) { GPGSMediator.Instance.ShowLeaderBoard(); }
+                    if (success_ && methodCalled) { Social.ShowAchievementsUI(); }
                 });
             }
         }
