@@ -39,7 +39,10 @@ public class PokktVideoAdapter : MonoBehaviour
         {
             // Extra adapters destroy their GameObject so only the first one stays.
             if (this != sInstance)
+            {
                 Destroy(this.gameObject);
+                return;
+            }
         }
 
         InitAd();
