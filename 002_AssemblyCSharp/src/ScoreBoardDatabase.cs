@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public class ScoreBoardDatabase
 {
 	private static volatile ScoreBoardDatabase _scoreBoardDatabase;
+	private static readonly object lockObj = new object();
 	private volatile List<BallerScoreBoardData> _TeamBballer;
 	
 	public  ScoreBoardDatabase ()
@@ -25,8 +26,7 @@ public class ScoreBoardDatabase
 	/// </summary>
 	public static ScoreBoardDatabase scoreBoardDatabase {
 		get{ 
-			object loclock=new object();
-			lock(loclock){
+			lock(lockObj){
 				GetScoreBoardDatabase ();
 				return _scoreBoardDatabase;
 			}
@@ -43,7 +43,6 @@ public class ScoreBoardDatabase
 	/// </summary>
 	public static ScoreBoardDatabase GetScoreBoardDatabase ()
 	{
-		ScoreBoardDatabase lockObj = new ScoreBoardDatabase ();
 		lock (lockObj) {
 			if (_scoreBoardDatabase == null) {
 					lock (lockObj) {
