@@ -19,11 +19,11 @@ public class PhotoPicker :MonoBehaviour {
 
 	public static PhotoPicker _photopicker = null;
 	void Awake() {
-		// Runs before the duplicate check, so a second instance still empties the shared list.
+		// Only the first instance starts the shared list; a second one leaves it as it is.
 		// Destroy(this) removes only this component.
-		userListAvatars = new List<Texture2D>();
 		if (_photopicker == null) {
 
+			userListAvatars = new List<Texture2D>();
 			_photopicker = this; 
 
 		} 
