@@ -111,13 +111,14 @@ public partial class InGamecontroller : MonoBehaviour {
                 PlayerPrefs.SetInt("isFunModeSET",1);
 			}
 			
-			if(GameManager.SharedInstance.isFunMode || GameManager.SharedInstance.isPlayingWeekly_Tournament || GameManager.SharedInstance.isPlayingIPL)
+			// The weekly tournament's saved stadium is already placed above.
+			if(GameManager.SharedInstance.isFunMode || GameManager.SharedInstance.isPlayingIPL)
 			{
 				Instantiate(Resources.Load("Prefabs/Stadium/"+GameManager.SharedInstance.GROUND[PlayerPrefs.GetInt(DataPrefix+"GroundIndex")]) as GameObject) ;
 				
 				RenderSettings.skybox = Resources.Load("SkyBox/StarryNight Skybox") as Material;
 				
-			}else{
+			}else if(!GameManager.SharedInstance.isPlayingWeekly_Tournament){
 				
 				Instantiate(Resources.Load("Prefabs/Stadium/"+GameManager.SharedInstance.GROUND[PlayerPrefs.GetInt(FunDataPrefix+"GroundIndexSET")]) as GameObject) ;
 				
@@ -128,10 +129,10 @@ public partial class InGamecontroller : MonoBehaviour {
 			}
 			
 			
-			// If no mode flag was ever saved under the SET keys, all three modes read as false.
-			// The batting side is then copied back under the plain DataPrefix key so later reads
-			// of that key agree.
-			if(PlayerPrefs.GetInt(FunDataPrefix+"isBowlingOnlySET") == 0 && PlayerPrefs.GetInt(FunDataPrefix+"isBattingOnlySET") == 0 && PlayerPrefs.GetInt(FunDataPrefix+"isBattingBowlingSET") == 0)
+			// When a mode flag was saved under the SET keys, the modes and the batting side come
+			// from them. The batting side is then copied back under the plain DataPrefix key so
+			// later reads of that key agree.
+			if(PlayerPrefs.GetInt(FunDataPrefix+"isBowlingOnlySET") != 0 || PlayerPrefs.GetInt(FunDataPrefix+"isBattingOnlySET") != 0 || PlayerPrefs.GetInt(FunDataPrefix+"isBattingBowlingSET") != 0)
 			{
 				isBowlingOnly = (PlayerPrefs.GetInt(FunDataPrefix+"isBowlingOnlySET") == 0) ? false : true;
 				isBattingOnly = (PlayerPrefs.GetInt(FunDataPrefix+"isBattingOnlySET") == 0) ? false : true;	
@@ -142,8 +143,8 @@ public partial class InGamecontroller : MonoBehaviour {
 			}
 			else
 			{
-				// At least one SET mode flag exists, so the mode comes from the plain DataPrefix
-				// keys instead.
+				// No SET mode flag was saved, so the mode comes from the plain DataPrefix keys
+				// instead.
 				isBowlingOnly = (PlayerPrefs.GetInt(DataPrefix+"isBowlingOnly") == 0) ? false : true;
 				isBattingOnly = (PlayerPrefs.GetInt(DataPrefix+"isBattingOnly") == 0) ? false : true;	
 				isBattingBowling  = (PlayerPrefs.GetInt(DataPrefix+"isBattingBowling") == 0) ? false : true;
