@@ -86,11 +86,13 @@ public class GameAccountsTests
 		Assert.Equal("ravi@mail.example", ConstantUserLogin.Uniqueid);
 		Assert.Equal(POP_TYPE.NONE, GameManager.currentPopUp);
 		Assert.Equal(0, PlayerPrefs.GetInt("WCurrentMatchRunsSET") + PlayerPrefs.GetInt("QTargetRunsSET"));
+		Assert.Equal("", PlayerPrefs.GetString("ServerLoginpassword"));   // the device keeps no password
 
 		// The account logs in with its password and keeps the name as the profile's first name.
 		ConstantUserLogin.userName = "";
 		Login("ravi@mail.example", "secret");
 		Assert.True(game.RunUntil(() => ConstantUserLogin.userName == "ravi"));
+		Assert.Equal("", PlayerPrefs.GetString("ServerLoginpassword"));
 	}
 
 	[Theory]

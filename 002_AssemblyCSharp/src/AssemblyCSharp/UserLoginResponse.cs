@@ -44,7 +44,7 @@ namespace AssemblyCSharp
 			
 			ConstantUserLogin.Uniqueid =  ConstantUserLogin.emailId;
 			PlayerPrefs.SetString("ServerLoginID", ConstantUserLogin.emailId);
-			PlayerPrefs.SetString("ServerLoginpassword", ConstantUserLogin.password);
+			PlayerPrefs.DeleteKey("ServerLoginpassword");
 			
 			try{
 				if(user is User)

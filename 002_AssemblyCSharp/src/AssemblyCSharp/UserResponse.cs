@@ -53,7 +53,7 @@ namespace AssemblyCSharp
 					GameManager.SharedInstance.ResetWeeklyMatchPrefs();
 				
 					PlayerPrefs.SetString("ServerLoginID", ConstantUserLogin.emailId);
-					PlayerPrefs.SetString("ServerLoginpassword", ConstantUserLogin.password);
+					PlayerPrefs.DeleteKey("ServerLoginpassword");
 		
 					
 					PlayerPrefs.SetInt ("Initial_coin", 2000);
