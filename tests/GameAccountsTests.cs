@@ -95,6 +95,25 @@ public class GameAccountsTests
 		Assert.Equal("", PlayerPrefs.GetString("ServerLoginpassword"));
 	}
 
+	// A profile the server refuses to save ends the sign-up's connecting; an account without a profile ends the login.
+	[Fact]
+	public void Profile_RefusedOrMissing_EndsConnecting()
+	{
+		UserResponse.isSuccesfulLogin = false;
+		SignUp("ravi", "ravi@mail.example");
+		Assert.True(game.RunUntil(() => UserResponse.isSuccesfulLogin));
+		App42StandIn.Reset();   // the account is gone: the save is refused (2000)
+		GameManager.isTryToConnectServer = true;
+		new UpdateUserProfile(GameManager.sp, UpdateUserProfile._user);
+		Assert.True(game.RunUntil(() => !GameManager.isTryToConnectServer));
+
+		App42StandIn.AddUser("neo@mail.example", "pw", "neo@mail.example");
+		GameManager.isTryToConnectServer = true;
+		Login("neo@mail.example", "pw");
+		Assert.True(game.RunUntil(() => !GameManager.isTryToConnectServer));
+		Assert.False(UserResponse.isSuccesfulLogin);
+	}
+
 	[Theory]
 	[InlineData(true, POP_TYPE.USERNAMEALREADYEXIST)]
 	[InlineData(false, POP_TYPE.ALREADY_EXIST_USER)]

@@ -11,7 +11,7 @@ public class UpdateUserProfile:App42API {
 	
 	/// <summary>
 	/// newsp is not used; GameManager.sp is. If GameManager.sp is null, no save is sent. The user
-	/// is kept statically for retries.
+	/// is kept statically for a resend.
 	/// </summary>
 	public UpdateUserProfile(ServiceAPI newsp,User user)
 	{_user=user;
@@ -56,14 +56,12 @@ public class UpdateUserProfile:App42API {
 			}			
 		}
 		/// <summary>
-		/// Every failure resends the save for the stored user with a fresh callback. Nothing limits
-		/// the number of attempts.
+		/// A failure ends the attempt to connect; the save is not resent.
 		/// </summary>
 		public void OnException(System.Exception e)
 		{
 			result="Error Occur"+e.Message;
-			UserService service = GameManager.sp.BuildUserService();
-			service.CreateOrUpdateProfile(_user, new UserUpdatedResponse());
+			GameManager.isTryToConnectServer = false;
 		}
 		public string getResult(){
 			return result;

@@ -14,7 +14,8 @@ namespace com.shephertz.app42.paas.sdk.csharp.user
 		{
 			userName = stored.Name;
 			email = stored.Email;
-			new Profile(this).firstName = stored.FirstName;
+			if (stored.FirstName != null)   // a user made without a profile has none until one is saved
+				new Profile(this).firstName = stored.FirstName;
 		}
 
 		public Profile GetProfile() { return profile; }

@@ -160,10 +160,9 @@ public class FetchUserInfo : App42CallBack
 		}
 		else
 		{
-			//user not authenticated fetch user detail again
+			//no profile, or a social login took over: this login ends unsuccessful
 			AssemblyCSharp.UserResponse.isSuccesfulLogin = false;
-			UserService userService = GameManager.sp.BuildUserService();
-			userService.GetUser(ConstantUserLogin.emailId , new FetchUserInfo());
+			GameManager.isTryToConnectServer = false;
 		}
 	}
 
