@@ -4,6 +4,7 @@ using System.Net;
 using AdServerStandIn;
 using AssemblyCSharp;
 using com.csharp.ixnorix;
+using com.shephertz.app42.paas.sdk.csharp;
 using Social = com.shephertz.app42.paas.sdk.csharp.social.Social;
 using com.shephertz.app42.paas.sdk.csharp.StandIn;
 using LitJson;
@@ -257,6 +258,31 @@ public class GameAccountsTests
 		Assert.Equal(GAME_STATE.MAINMENU_FBLOGIN, GameStates.currentState);
 		Assert.True(game.RunUntil(() => Field("dev@mail.example", "coins") == "900"));
 		Assert.Single(Docs());
+	}
+
+	// Errors other than not found (a lost connection, a server error): the logout ends with its popup, a failed delete
+	// frees the insert for later saves, and a Facebook player's lookup keeps the values loaded.
+	[Fact]
+	public void OtherErrors_EndLogout_FreeInsert_KeepPlayer()
+	{
+		ConstantUserLogin.Uniqueid = "dev@mail.example";
+		System.Exception offline = new System.Exception("Unable to connect to the remote server");
+		SaveData save = new SaveData(GameManager.sp, "{\"id\":\"dev@mail.example\"}", DB, PLAYERS);
+		game.Loading.SetLoaderForIPL(true);
+		((App42CallBack)new UserLogOutResponse(save)).OnException(offline);
+		Assert.False(game.Loading.isLoaderForIPLOn);
+		Assert.Equal(POP_TYPE.NONETWORK, GameManager.currentPopUp);
+
+		GameManager.issavedata = true;   // the insert chain of a save that found no document
+		new DeletePlayerDataCallBack(save).OnException(offline);
+		M.SavePlayerDataToServer();
+		Assert.True(game.RunUntil(() => Player("dev@mail.example") != null));
+
+		M.Total_Coins = 3100;
+		var lookup = (App42CallBack)System.Activator.CreateInstance(
+			typeof(DataFetcher).GetNestedType("FetchDataResponse12", System.Reflection.BindingFlags.NonPublic));
+		lookup.OnException(new App42Exception("{\"httpErrorCode\":\"401\",\"appErrorCode\":\"1401\"}"));
+		Assert.Equal(3100, M.Total_Coins);
 	}
 
 	// A new Facebook player: the Facebook score becomes the runs of the saved document.

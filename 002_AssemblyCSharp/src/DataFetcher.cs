@@ -135,12 +135,11 @@ public class DataFetcher : App42API
         }
         public void OnException(Exception e)
         {
-                // The SDK reports service errors as a JSON message; anything without appErrorCode,
-                // such as a network failure, is ignored and changes nothing.
+                // The SDK reports service errors as a JSON message; anything but 2601, such as a
+                // network failure or another app error code, is ignored and changes nothing.
                 Hashtable notificationHasTable = MiniJSON.jsonDecode(e.Message) as Hashtable;
-                if (notificationHasTable == null || !notificationHasTable.ContainsKey("appErrorCode")) return;
+                if (notificationHasTable == null || notificationHasTable["appErrorCode"] as string != "2601") return;
                     string str = notificationHasTable["appErrorCode"] as string;
-                    // Defaults are applied for every app error code, not only 2601.
                     GameManager.SharedInstance.Total_Coins = 2000;
                     PlayerPrefs.SetInt("Initial_coin", GameManager.SharedInstance.Total_Coins);
                     GameManager.SharedInstance.Total_Runs = 0;
@@ -162,8 +161,7 @@ public class DataFetcher : App42API
                         PlayerPrefs.SetInt("Total_PowerUp", GameManager.SharedInstance.Total_PowerUp);
                         PlayerPrefs.SetInt("WTotal_PowerUp", GameManager.SharedInstance.Weekly_Total_PowerUp);
                         GameManager.SharedInstance.SetGameLevel();
-                        // Only new players continue to the Facebook data step; other error codes
-                        // stop after the reset.
+                        // New players continue to the Facebook data step.
                         GameManager.SharedInstance.GetFBData(FacebookDataReciever.scoreFb);
                     }
         }

@@ -101,7 +101,7 @@ public class SaveData:App42API
 	/// <summary>
 	/// On success, updates the found document. On error 2601 (not found), deletes and then inserts
 	/// through DeletePlayerDataCallBack. GameManager.issavedata lets only one such insert chain
-	/// start until the insert callback clears it.
+	/// start until the insert callback, or a failed delete, clears it.
 	/// </summary>
 	private class FetchResponse : App42CallBack
 	{
@@ -305,7 +305,7 @@ public class SaveData:App42API
 
 /// <summary>
 /// Inserts the stored JSON after a successful delete, or after error 2601 when nothing matched, so
-/// either way the document ends up written fresh.
+/// either way the document ends up written fresh; any other failure clears GameManager.issavedata.
 /// </summary>
 public class DeletePlayerDataCallBack :App42CallBack
 {
@@ -327,14 +327,14 @@ public class DeletePlayerDataCallBack :App42CallBack
 	{
 
 		Hashtable exceptioninfo = MiniJSON.jsonDecode(e.Message) as Hashtable;
-		if(exceptioninfo==null||!exceptioninfo.ContainsKey("appErrorCode"))
-		{
-			return;
-		}
-		string errorcode=exceptioninfo["appErrorCode"] as string;
+		string errorcode=exceptioninfo==null ? null : exceptioninfo["appErrorCode"] as string;
 		if(errorcode=="2601")//Document wasn't found on basis of mentioned Id
 		{
 			_savedata.SaveDataToServer();
+		}
+		else
+		{
+			GameManager.issavedata = false;
 		}
 
 	}

@@ -28,9 +28,7 @@ public class UserLogOutResponse : App42CallBack
 		// Cleared first so a failed logout can be retried whatever the error is.
 		GameManager.isUserAllowToLogOut = false;
 		Hashtable hash = MiniJSON.jsonDecode (ex.Message) as Hashtable;
-		if(hash == null ||!hash.ContainsKey("appErrorCode"))
-			return;
-		string errorCode = hash["appErrorCode"] as string;
+		string errorCode = hash == null ? null : hash["appErrorCode"] as string;
 		if(errorCode == "2601")
 		{
 			IGameLoading._loadingmanager.SetLoaderForIPL (false);
