@@ -205,6 +205,18 @@ public class GameAccountsTests
 		Assert.Equal(new[] { 2500, 90, 2 }, new[] { PlayerPrefs.GetInt("Initial_coin"), PlayerPrefs.GetInt("Total_Runs"), PlayerPrefs.GetInt("Total_level") });
 	}
 
+	// A document without levels or power-ups still loads its coins and runs and completes the login.
+	[Fact]
+	public void PlayerDocument_WithoutLevelsOrPowerUps_LoadsCoinsAndRuns()
+	{
+		ConstantUserLogin.Uniqueid = "kiran@mail.example";
+		App42StandIn.AddDocument(DB, PLAYERS, "{\"id\":\"kiran@mail.example\",\"coins\":\"1500\",\"runs\":\"70\"}");
+		UserResponse.isSuccesfulLogin = false;
+		M.GetDataFromServer();
+		Assert.True(game.RunUntil(() => UserResponse.isSuccesfulLogin));
+		Assert.Equal(new[] { 1500, 70 }, new[] { M.Total_Coins, M.Total_Runs });
+	}
+
 	// The readers take numbers only as strings: a document with JSON numbers loads nothing.
 	[Fact]
 	public void PlayerDocument_NumbersAreReadAsStrings()

@@ -448,8 +448,8 @@ public class DataFetcher : App42API
                                 PhotoPicker._photopicker.InvokePicDownload(PhotoPicker._photopicker.getFBProfilePicURL(rec.id), rec);
                             }
                         }
-                        // Coins and runs are applied only if levels and power-ups also parse; one
-                        // bad field leaves all these values unchanged.
+                        // Levels and power-ups are optional: a missing or non-numeric one leaves it
+                        // and those after it unchanged; coins and runs are applied either way.
                         try
                         {
 
@@ -463,8 +463,11 @@ public class DataFetcher : App42API
 
                             PlayerPrefs.SetInt("Total_PowerUp", GameManager.SharedInstance.Total_PowerUp);
                             PlayerPrefs.SetInt("WTotal_PowerUp", GameManager.SharedInstance.Weekly_Total_PowerUp);
-                            
-                            
+                        }
+                        catch (Exception e) {
+                        }
+                        try
+                        {
                             // Written before coins and runs are parsed, so it can be "yes" even
                             // when that parse then fails.
                             PlayerPrefs.SetString("ServerLoginCredit", "yes");
