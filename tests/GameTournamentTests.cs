@@ -388,6 +388,22 @@ public class GameTournamentTests
 			(string)Doc(REWARDS, "p1")["typeOfLogin"] });
 	}
 
+	// A missing weekly message leaves the player as loaded; the reward board loads without a photo picker.
+	[Fact]
+	public void WeeklyMessageMissing_RewardBoardWithoutPicker()
+	{
+		M.Total_Coins = 3100;
+		new DataFetcher(GameManager.sp, DB, INFO, "id", "WeeklyPopup").Fetch_WeeklyPopmessage("week");
+		Engine.RunFrames(3);
+		Assert.Equal(3100, M.Total_Coins);
+
+		Add(REWARDS, "{'id':'fb1','userName':'Mia','rewardRun':'1000','typeOfLogin':'facebookUser'}");
+		Add(REWARDS, "{'id':'p2','userName':'Sam','rewardRun':'50','typeOfLogin':'customUser'}");
+		PhotoPicker._photopicker = null;
+		new DataFetcher(GameManager.sp, DB, REWARDS).FetchRewardData();
+		Assert.True(game.RunUntil(() => DataFetcher.FetchRewardDataResponse.myRewardDataList.Select(r => r.id).SequenceEqual(new[] { "fb1", "p2" })));
+	}
+
 	// Monday to Saturday: days left (7 to 2); Sunday: the time left, and six hours or less ends the week.
 	[Theory]
 	[InlineData("2015-04-13 08:00:00", "7", "Days", "Left", false)]

@@ -493,7 +493,8 @@ public class DataFetcher : App42API
                 Hashtable notificationHasTable = MiniJSON.jsonDecode(e.Message) as Hashtable;
                 if (notificationHasTable == null || !notificationHasTable.ContainsKey("appErrorCode")) return;
                 string str = notificationHasTable["appErrorCode"] as string;
-                if (str == "2601")
+                // A missing weekly message document leaves the player's values alone.
+                if (str == "2601" && !isFetchWeeklyData)
                 {
                     GameManager.SharedInstance.Total_Coins = 2000;
                     PlayerPrefs.SetInt("Initial_coin", GameManager.SharedInstance.Total_Coins);
@@ -675,9 +676,8 @@ public class DataFetcher : App42API
             myRewardDataList = SortedList;
             foreach (RewardDatabase item in myRewardDataList)
             {
-                if (item.typeOfLogin == "facebookUser")
+                if (item.typeOfLogin == "facebookUser" && PhotoPicker._photopicker != null)
                 {
-                    // Does not check for a missing picker, unlike the login callbacks.
                     PhotoPicker._photopicker.InvokePicDownload(PhotoPicker._photopicker.getFBProfilePicURL(item.id), item);
                 }
             }
