@@ -342,6 +342,18 @@ public class GameAccountsTests
 		Assert.Equal("777", Field("fb300", "runs"));
 	}
 
+	// A plain login posts nothing; a login made to post posts the game's message.
+	[Fact]
+	public void G6_Facebook_PostsOnlyWhenAsked()
+	{
+		M.faceBookPostMsg = "I scored 50";
+		FacebookLogin("fb100", "Asha", 10);
+		Assert.True(game.RunUntil(() => FaceBookLoginmanager.FacebookUsername == "Asha"));
+		Assert.Empty(Facebook.StandIn.Posts());
+		new FaceBookLoginmanager(true).Login();
+		Assert.True(game.RunUntil(() => Facebook.StandIn.Posts().Count == 1));
+	}
+
 	[Theory]
 	[InlineData(true)]    // the player cancels
 	[InlineData(false)]   // no Facebook account: an error

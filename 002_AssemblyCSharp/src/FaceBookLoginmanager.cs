@@ -201,11 +201,11 @@ public class FaceBookLoginmanager
 			FacebookUsername = "guest";
 		}
 	
-		if (FB.IsLoggedIn)
+		if (FB.IsLoggedIn && isMessagePost)
 		{
             
-            // On a draw, only a non-empty stored message is posted; otherwise the game's default
-            // post message is used.
+            // Only a login made to post posts. On a draw, only a non-empty stored message is
+            // posted; otherwise the game's default post message is used.
             if (GameManager.SharedInstance.isMatchDraw)
             {
                 if (msgpost != string.Empty)

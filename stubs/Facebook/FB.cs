@@ -59,8 +59,10 @@ public static class FB
 				+ (StandIn.UserEmail == null ? "" : ",\"email\":" + Json(StandIn.UserEmail)) + "}");
 		if (method == HttpMethod.GET && steps.Length == 2 && steps[1] == "scores")
 			return new FBResult(Scores(steps[0] == "me" ? StandIn.UserId : null));
-		if (method == HttpMethod.POST)
+		if (method == HttpMethod.POST) {
+			StandIn.Posted(query);
 			return new FBResult("{\"id\":" + Json(StandIn.UserId + "_post") + "}");
+		}
 		return new FBResult("", "Unsupported request: " + method + " " + query);
 	}
 

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK's namespace Facebook (HttpMethod), and the stand-in's own settings for tests and
 // tries: the one user (environment FACEBOOK_USER_ID, FACEBOOK_USER_NAME, FACEBOOK_USER_EMAIL, or SetUser), a
-// cancelled login and the app's scores.
+// cancelled login, the app's scores and the posts made.
 using System;
 using System.Collections.Generic;
 
@@ -15,6 +15,7 @@ namespace Facebook
 	public static class StandIn
 	{
 		static readonly Dictionary<string, KeyValuePair<string, long>> scores = new Dictionary<string, KeyValuePair<string, long>>();
+		static readonly List<string> posts = new List<string>();
 		static bool cancelNext;
 
 		static StandIn() { Reset(); }
@@ -25,12 +26,13 @@ namespace Facebook
 
 		public static string UserEmail { get; private set; }
 
-		// Back to the environment's user, logged out, no scores or pending cancel.
+		// Back to the environment's user, logged out, no scores, posts or pending cancel.
 		public static void Reset()
 		{
 			SetUser(Environment.GetEnvironmentVariable("FACEBOOK_USER_ID"), Environment.GetEnvironmentVariable("FACEBOOK_USER_NAME"),
 				Environment.GetEnvironmentVariable("FACEBOOK_USER_EMAIL"));
 			scores.Clear();
+			posts.Clear();
 			cancelNext = false;
 		}
 
@@ -51,6 +53,11 @@ namespace Facebook
 		{
 			scores[id] = new KeyValuePair<string, long>(name, score);
 		}
+
+		// The Graph POSTs made so far (the game's feed posts), as their queries.
+		public static List<string> Posts() { return new List<string>(posts); }
+
+		internal static void Posted(string query) { posts.Add(query); }
 
 		internal static bool TakeCancel()
 		{
