@@ -40,6 +40,7 @@ public class FaceBookLoginmanager
 	{
 		mypulldata = newmypulldata;
         isMessagePost = false;
+        msgpost = string.Empty;
 	}
 
 	void CallFBInit()

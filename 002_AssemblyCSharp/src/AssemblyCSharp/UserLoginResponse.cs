@@ -178,7 +178,8 @@ public class FetchFBUserInfo : App42CallBack
 	public void OnSuccess(object response)
 	{
 		User user = (User) response;
-		FaceBookLoginmanager.FacebookUsername = user.GetProfile().GetFirstName();
+		if(user.GetProfile() != null)
+			FaceBookLoginmanager.FacebookUsername = user.GetProfile().GetFirstName();
 		
 	}
 
