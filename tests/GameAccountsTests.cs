@@ -4,6 +4,7 @@ using System.Net;
 using AdServerStandIn;
 using AssemblyCSharp;
 using com.csharp.ixnorix;
+using com.shephertz.app42.paas.sdk.csharp;
 using Social = com.shephertz.app42.paas.sdk.csharp.social.Social;
 using com.shephertz.app42.paas.sdk.csharp.StandIn;
 using LitJson;
@@ -86,11 +87,32 @@ public class GameAccountsTests
 		Assert.Equal("ravi@mail.example", ConstantUserLogin.Uniqueid);
 		Assert.Equal(POP_TYPE.NONE, GameManager.currentPopUp);
 		Assert.Equal(0, PlayerPrefs.GetInt("WCurrentMatchRunsSET") + PlayerPrefs.GetInt("QTargetRunsSET"));
+		Assert.Equal("", PlayerPrefs.GetString("ServerLoginpassword"));   // the device keeps no password
 
 		// The account logs in with its password and keeps the name as the profile's first name.
 		ConstantUserLogin.userName = "";
 		Login("ravi@mail.example", "secret");
 		Assert.True(game.RunUntil(() => ConstantUserLogin.userName == "ravi"));
+		Assert.Equal("", PlayerPrefs.GetString("ServerLoginpassword"));
+	}
+
+	// A profile the server refuses to save ends the sign-up's connecting; an account without a profile ends the login.
+	[Fact]
+	public void Profile_RefusedOrMissing_EndsConnecting()
+	{
+		UserResponse.isSuccesfulLogin = false;
+		SignUp("ravi", "ravi@mail.example");
+		Assert.True(game.RunUntil(() => UserResponse.isSuccesfulLogin));
+		App42StandIn.Reset();   // the account is gone: the save is refused (2000)
+		GameManager.isTryToConnectServer = true;
+		new UpdateUserProfile(GameManager.sp, UpdateUserProfile._user);
+		Assert.True(game.RunUntil(() => !GameManager.isTryToConnectServer));
+
+		App42StandIn.AddUser("neo@mail.example", "pw", "neo@mail.example");
+		GameManager.isTryToConnectServer = true;
+		Login("neo@mail.example", "pw");
+		Assert.True(game.RunUntil(() => !GameManager.isTryToConnectServer));
+		Assert.False(UserResponse.isSuccesfulLogin);
 	}
 
 	[Theory]
@@ -183,6 +205,18 @@ public class GameAccountsTests
 		Assert.Equal(new[] { 2500, 90, 2 }, new[] { PlayerPrefs.GetInt("Initial_coin"), PlayerPrefs.GetInt("Total_Runs"), PlayerPrefs.GetInt("Total_level") });
 	}
 
+	// A document without levels or power-ups still loads its coins and runs and completes the login.
+	[Fact]
+	public void PlayerDocument_WithoutLevelsOrPowerUps_LoadsCoinsAndRuns()
+	{
+		ConstantUserLogin.Uniqueid = "kiran@mail.example";
+		App42StandIn.AddDocument(DB, PLAYERS, "{\"id\":\"kiran@mail.example\",\"coins\":\"1500\",\"runs\":\"70\"}");
+		UserResponse.isSuccesfulLogin = false;
+		M.GetDataFromServer();
+		Assert.True(game.RunUntil(() => UserResponse.isSuccesfulLogin));
+		Assert.Equal(new[] { 1500, 70 }, new[] { M.Total_Coins, M.Total_Runs });
+	}
+
 	// The readers take numbers only as strings: a document with JSON numbers loads nothing.
 	[Fact]
 	public void PlayerDocument_NumbersAreReadAsStrings()
@@ -238,6 +272,31 @@ public class GameAccountsTests
 		Assert.Single(Docs());
 	}
 
+	// Errors other than not found (a lost connection, a server error): the logout ends with its popup, a failed delete
+	// frees the insert for later saves, and a Facebook player's lookup keeps the values loaded.
+	[Fact]
+	public void OtherErrors_EndLogout_FreeInsert_KeepPlayer()
+	{
+		ConstantUserLogin.Uniqueid = "dev@mail.example";
+		System.Exception offline = new System.Exception("Unable to connect to the remote server");
+		SaveData save = new SaveData(GameManager.sp, "{\"id\":\"dev@mail.example\"}", DB, PLAYERS);
+		game.Loading.SetLoaderForIPL(true);
+		((App42CallBack)new UserLogOutResponse(save)).OnException(offline);
+		Assert.False(game.Loading.isLoaderForIPLOn);
+		Assert.Equal(POP_TYPE.NONETWORK, GameManager.currentPopUp);
+
+		GameManager.issavedata = true;   // the insert chain of a save that found no document
+		new DeletePlayerDataCallBack(save).OnException(offline);
+		M.SavePlayerDataToServer();
+		Assert.True(game.RunUntil(() => Player("dev@mail.example") != null));
+
+		M.Total_Coins = 3100;
+		var lookup = (App42CallBack)System.Activator.CreateInstance(
+			typeof(DataFetcher).GetNestedType("FetchDataResponse12", System.Reflection.BindingFlags.NonPublic));
+		lookup.OnException(new App42Exception("{\"httpErrorCode\":\"401\",\"appErrorCode\":\"1401\"}"));
+		Assert.Equal(3100, M.Total_Coins);
+	}
+
 	// A new Facebook player: the Facebook score becomes the runs of the saved document.
 	[Fact]
 	public void G6_Facebook_NewPlayer_FromFacebookScore()
@@ -281,6 +340,18 @@ public class GameAccountsTests
 		FacebookLogin("fb300", "Chitra", 777);
 		Assert.True(game.RunUntil(() => Player("fb300") != null && !GameManager.issavedata));
 		Assert.Equal("777", Field("fb300", "runs"));
+	}
+
+	// A plain login posts nothing; a login made to post posts the game's message.
+	[Fact]
+	public void G6_Facebook_PostsOnlyWhenAsked()
+	{
+		M.faceBookPostMsg = "I scored 50";
+		FacebookLogin("fb100", "Asha", 10);
+		Assert.True(game.RunUntil(() => FaceBookLoginmanager.FacebookUsername == "Asha"));
+		Assert.Empty(Facebook.StandIn.Posts());
+		new FaceBookLoginmanager(true).Login();
+		Assert.True(game.RunUntil(() => Facebook.StandIn.Posts().Count == 1));
 	}
 
 	[Theory]

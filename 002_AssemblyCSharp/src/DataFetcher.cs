@@ -135,12 +135,11 @@ public class DataFetcher : App42API
         }
         public void OnException(Exception e)
         {
-                // The SDK reports service errors as a JSON message; anything without appErrorCode,
-                // such as a network failure, is ignored and changes nothing.
+                // The SDK reports service errors as a JSON message; anything but 2601, such as a
+                // network failure or another app error code, is ignored and changes nothing.
                 Hashtable notificationHasTable = MiniJSON.jsonDecode(e.Message) as Hashtable;
-                if (notificationHasTable == null || !notificationHasTable.ContainsKey("appErrorCode")) return;
+                if (notificationHasTable == null || notificationHasTable["appErrorCode"] as string != "2601") return;
                     string str = notificationHasTable["appErrorCode"] as string;
-                    // Defaults are applied for every app error code, not only 2601.
                     GameManager.SharedInstance.Total_Coins = 2000;
                     PlayerPrefs.SetInt("Initial_coin", GameManager.SharedInstance.Total_Coins);
                     GameManager.SharedInstance.Total_Runs = 0;
@@ -162,8 +161,7 @@ public class DataFetcher : App42API
                         PlayerPrefs.SetInt("Total_PowerUp", GameManager.SharedInstance.Total_PowerUp);
                         PlayerPrefs.SetInt("WTotal_PowerUp", GameManager.SharedInstance.Weekly_Total_PowerUp);
                         GameManager.SharedInstance.SetGameLevel();
-                        // Only new players continue to the Facebook data step; other error codes
-                        // stop after the reset.
+                        // New players continue to the Facebook data step.
                         GameManager.SharedInstance.GetFBData(FacebookDataReciever.scoreFb);
                     }
         }
@@ -450,8 +448,8 @@ public class DataFetcher : App42API
                                 PhotoPicker._photopicker.InvokePicDownload(PhotoPicker._photopicker.getFBProfilePicURL(rec.id), rec);
                             }
                         }
-                        // Coins and runs are applied only if levels and power-ups also parse; one
-                        // bad field leaves all these values unchanged.
+                        // Levels and power-ups are optional: a missing or non-numeric one leaves it
+                        // and those after it unchanged; coins and runs are applied either way.
                         try
                         {
 
@@ -465,8 +463,11 @@ public class DataFetcher : App42API
 
                             PlayerPrefs.SetInt("Total_PowerUp", GameManager.SharedInstance.Total_PowerUp);
                             PlayerPrefs.SetInt("WTotal_PowerUp", GameManager.SharedInstance.Weekly_Total_PowerUp);
-                            
-                            
+                        }
+                        catch (Exception e) {
+                        }
+                        try
+                        {
                             // Written before coins and runs are parsed, so it can be "yes" even
                             // when that parse then fails.
                             PlayerPrefs.SetString("ServerLoginCredit", "yes");
@@ -492,7 +493,8 @@ public class DataFetcher : App42API
                 Hashtable notificationHasTable = MiniJSON.jsonDecode(e.Message) as Hashtable;
                 if (notificationHasTable == null || !notificationHasTable.ContainsKey("appErrorCode")) return;
                 string str = notificationHasTable["appErrorCode"] as string;
-                if (str == "2601")
+                // A missing weekly message document leaves the player's values alone.
+                if (str == "2601" && !isFetchWeeklyData)
                 {
                     GameManager.SharedInstance.Total_Coins = 2000;
                     PlayerPrefs.SetInt("Initial_coin", GameManager.SharedInstance.Total_Coins);
@@ -674,9 +676,8 @@ public class DataFetcher : App42API
             myRewardDataList = SortedList;
             foreach (RewardDatabase item in myRewardDataList)
             {
-                if (item.typeOfLogin == "facebookUser")
+                if (item.typeOfLogin == "facebookUser" && PhotoPicker._photopicker != null)
                 {
-                    // Does not check for a missing picker, unlike the login callbacks.
                     PhotoPicker._photopicker.InvokePicDownload(PhotoPicker._photopicker.getFBProfilePicURL(item.id), item);
                 }
             }

@@ -44,7 +44,7 @@ namespace AssemblyCSharp
 			
 			ConstantUserLogin.Uniqueid =  ConstantUserLogin.emailId;
 			PlayerPrefs.SetString("ServerLoginID", ConstantUserLogin.emailId);
-			PlayerPrefs.SetString("ServerLoginpassword", ConstantUserLogin.password);
+			PlayerPrefs.DeleteKey("ServerLoginpassword");
 			
 			try{
 				if(user is User)
@@ -160,10 +160,9 @@ public class FetchUserInfo : App42CallBack
 		}
 		else
 		{
-			//user not authenticated fetch user detail again
+			//no profile, or a social login took over: this login ends unsuccessful
 			AssemblyCSharp.UserResponse.isSuccesfulLogin = false;
-			UserService userService = GameManager.sp.BuildUserService();
-			userService.GetUser(ConstantUserLogin.emailId , new FetchUserInfo());
+			GameManager.isTryToConnectServer = false;
 		}
 	}
 
@@ -179,7 +178,8 @@ public class FetchFBUserInfo : App42CallBack
 	public void OnSuccess(object response)
 	{
 		User user = (User) response;
-		FaceBookLoginmanager.FacebookUsername = user.GetProfile().GetFirstName();
+		if(user.GetProfile() != null)
+			FaceBookLoginmanager.FacebookUsername = user.GetProfile().GetFirstName();
 		
 	}
 
