@@ -119,7 +119,8 @@ public class TorlaraRulesTests : TorlaraTestBase
         finally { Campaign.Events.OnImpressionsFullyConsumed -= onConsumed; }
     }
 
-    // Five runs by default; here two results are averaged, and the test gives up after its allowed failures.
+    // Five runs by default; here two results are averaged, and the test gives up after its allowed failures,
+    // reported once, also when a run cannot start.
     [Fact]
     public void SpeedTestAveragesItsResultsAndCountsFailures()
     {
@@ -133,8 +134,11 @@ public class TorlaraRulesTests : TorlaraTestBase
         Func<NetSpeedTestOptions, NetSpeedTestResultValues> runSpeedTest = options =>
         {
             NetSpeedTestResultValues delivered = null;
-            new NetSpeedTestResource().RunSpeedTest(options, new SpeedTestResult { resultValues = r => delivered = r });
+            int deliveries = 0;
+            new NetSpeedTestResource().RunSpeedTest(options, new SpeedTestResult { resultValues = r => { delivered = r; deliveries++; } });
             Assert.True(Engine.RunUntil(() => delivered != null, 5));
+            Engine.RunFrames(30);
+            Assert.Equal(1, deliveries);
             return delivered;
         };
         Online();
@@ -150,6 +154,7 @@ public class TorlaraRulesTests : TorlaraTestBase
             Assert.False(result.success);
             Assert.Equal(5, failing.Requests);
         }
+        Assert.False(runSpeedTest(new NetSpeedTestOptions("not a link", 1, 1, 3)).success);
     }
 
     // A display and a download both ask for ad 1: the queue drops the cached head and goes on to ad 2.

@@ -97,6 +97,7 @@ namespace Torlara.NetSpeedTestTools
             catch (Exception e){
                 Console.Log("Offline, failed");
                 resultCallback.resultValues.Invoke(NetSpeedTestResultValues.FailureValues());
+                TerminateResources();
             }
         }
 
