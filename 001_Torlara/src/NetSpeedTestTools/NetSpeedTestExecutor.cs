@@ -76,8 +76,8 @@ namespace Torlara.NetSpeedTestTools
         }
 
         /// <summary>
-        /// Clears isDone, so a disposed client is reported through the stagnation timeout, not
-        /// directly.
+        /// Clears isDone, so a client disposed mid-test is reported through the stagnation
+        /// timeout, not directly.
         /// </summary>
         void Disposed(object sender, EventArgs e) {
             isDone = false;
@@ -142,6 +142,8 @@ namespace Torlara.NetSpeedTestTools
         void TerminateResources() {
             if(assertProgressTask != null && assertProgressTask.Running)
                 assertProgressTask.Stop();
+            webClient.CancelAsync();
+            webClient.Dispose();
         }
     }
 
