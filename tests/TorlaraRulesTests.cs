@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using Torlara;
 using Torlara.DataAccess;
 using Torlara.Domain.Ads;
 using Torlara.NetSpeedTestTools;
+using Torlara.Remote;
+using Torlara.Remote.AdServer;
 using Torlara.Remote.SessionUpload;
 using Torlara.Runtime.Caching;
 using Torlara.Utils;
@@ -191,6 +194,37 @@ public class TorlaraRulesTests : TorlaraTestBase
         Assert.Equal(1, done);
         Assert.Equal(SessionUploadResponse.Scenario.Success, outcome);
         Assert.Equal(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, server.Sessions);
+    }
+
+    // The connection test (a form post) finds the server online. Offline, the campaign request reports a
+    // failure, and a values upload ends without its reply throwing.
+    [Fact]
+    public void RequestsReportTheirOutcome()
+    {
+        Online();
+        bool? online = null;
+        MongoServerTest.Events.TestDoneHandler onTestDone = (result, test) => online = result;
+        MongoServerTest.Events.OnTestDone += onTestDone;
+        new MongoServerTest().CheckIfOnline();
+        Engine.RunUntil(() => online != null, 5);
+        MongoServerTest.Events.OnTestDone -= onTestDone;
+        Assert.True(online);
+
+        Offline();
+        AdServerResponse reply = null;
+        StringWriter output = new StringWriter();
+        TextWriter saved = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            new AdServerRequestExecutor().UploadValues(new NameValueCollection(), r => reply = r);
+            new AsyncValuesUploadExecutor().Upload(new NameValueCollection(), TorlaraRemoteGlossary.oracleApi);
+            Assert.True(Engine.RunUntil(() => reply != null, 5));
+            Engine.RunFrames(5);
+        }
+        finally { System.Console.SetOut(saved); }
+        Assert.Equal(HermesResponseCase.Fail, reply.responseValues.ResponseCase);
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]

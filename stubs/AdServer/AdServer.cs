@@ -1,7 +1,7 @@
-// Stand-in for Torlara's ad service (the hermes campaign API, the sessions API and the ad image
-// host) and for the SDK's speed-test download. A plain HTTP server on 127.0.0.1 that the SDK
-// reaches through the standard http_proxy setting, so the SDK's URLs stay as written: requests
-// arrive with absolute URIs and are answered by their method and path.
+// Stand-in for Torlara's ad service (the hermes campaign API, the sessions API, the connection
+// test and the ad image host) and for the SDK's speed-test download. A plain HTTP server on
+// 127.0.0.1 that the SDK reaches through the standard http_proxy setting, so the SDK's URLs stay
+// as written: requests arrive with absolute URIs and are answered by their method and path.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -162,6 +162,8 @@ namespace AdServerStandIn
                 if (Log != null) Log.WriteLine("AdServer: session kept: " + body);
                 return Encoding.UTF8.GetBytes("{\"success\":true}");
             }
+            if (method == "POST" && path == "/api/v1/")
+                return Encoding.UTF8.GetBytes("{\"success\":true}");
             if (method == "GET" && path.StartsWith("/ads/") && path.EndsWith(".png"))
             {
                 contentType = "image/png";

@@ -22,10 +22,10 @@ namespace Torlara.Remote{
 
 		/// <summary>
 		/// If the reply's "success" field is neither "true" nor "false", no event is raised. An
-		/// empty reply is reported as a failure with empty content.
+		/// empty reply, an error or a cancel is reported as a failure with empty content.
 		/// </summary>
 		void HandleOnUploadValuesCompleted(object sender, UploadValuesCompletedEventArgs e){
-			string resultAsJson = Encoding.UTF8.GetString(e.Result);
+			string resultAsJson = (e.Error == null && !e.Cancelled) ? Encoding.UTF8.GetString(e.Result) : "";
 
 			JSONObject json = new JSONObject(resultAsJson);
 

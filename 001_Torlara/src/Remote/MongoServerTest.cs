@@ -18,7 +18,7 @@ namespace Torlara.Remote
             webClient.UploadValuesCompleted += WebClient_UploadValuesCompleted;
             NameValueCollection valuesToSend = new NameValueCollection();
             valuesToSend.Add("message", "hi");
-            webClient.Headers.Add("Content-Type", "application/json");
+            webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
             webClient.UploadValuesAsync(new Uri(TorlaraRemoteGlossary.connectionTestApi), valuesToSend);
         }
 

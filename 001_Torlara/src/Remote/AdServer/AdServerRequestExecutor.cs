@@ -25,10 +25,14 @@ namespace Torlara.Remote.AdServer{
 		}
 
 		/// <summary>
-		/// Only a "success" value of "true" or "false" invokes the callback. On success the full
-		/// reply text is kept so the campaign can be parsed from it.
+		/// An error or a cancel, or a "success" value of "true" or "false", invokes the callback. On
+		/// success the full reply text is kept so the campaign can be parsed from it.
 		/// </summary>
 		private void HandleOnUploadValuesCompleted(object sender, UploadValuesCompletedEventArgs e){
+			if(e.Error != null || e.Cancelled){
+				response(new AdServerResponse(AdServerResponseValues.Fail()));
+				return;
+			}
 			string responseAsString = Encoding.UTF8.GetString(e.Result);
 			Console.Log(responseAsString);
 			JSONObject json = new JSONObject(responseAsString);
