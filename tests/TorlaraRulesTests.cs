@@ -180,20 +180,26 @@ public class TorlaraRulesTests : TorlaraTestBase
         Assert.Equal(new[] { 1, 2 }, cached);
     }
 
-    // Several sessions go one after another, each once, and the handler hears once.
+    // Several sessions go one after another, each once, and the handler hears once; a second batch on the
+    // same resource starts again from its first session.
     [Fact]
     public void SessionUploadSendsEachSessionOnce()
     {
         Online();
         int done = 0;
         SessionUploadResponse.Scenario outcome = SessionUploadResponse.Scenario.Timeout;
-        new SessionUploadResource().UploadSessionJSONs(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, r => { outcome = r.GetScenario(); done++; });
+        SessionUploadResource resource = new SessionUploadResource();
+        resource.UploadSessionJSONs(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, r => { outcome = r.GetScenario(); done++; });
 
         Assert.True(Engine.RunUntil(() => done > 0 && server.SessionCount == 3, 5));
         Engine.RunFrames(5);
         Assert.Equal(1, done);
         Assert.Equal(SessionUploadResponse.Scenario.Success, outcome);
         Assert.Equal(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, server.Sessions);
+
+        resource.UploadSessionJSONs(new[] { "{\"n\":4}" }, r => done++);
+        Assert.True(Engine.RunUntil(() => done == 2, 5));
+        Assert.Equal("{\"n\":4}", server.Sessions[3]);
     }
 
     // The connection test (a form post) finds the server online. Offline, the campaign request reports a

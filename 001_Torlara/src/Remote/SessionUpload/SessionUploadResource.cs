@@ -31,6 +31,8 @@ namespace Torlara.Remote.SessionUpload{
 		public void UploadSessionJSONs(string[] offlineSessionJSONs, Subscriptions.OnDoneHandler handler){
 			onDoneHandler = handler;
 			jsons = offlineSessionJSONs;
+			currentIndex = 0;
+			anyFailed = false;
 
 			UploadSession(jsons[currentIndex]);
 		}
