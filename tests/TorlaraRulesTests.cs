@@ -10,6 +10,7 @@ using Torlara.Remote;
 using Torlara.Remote.AdServer;
 using Torlara.Remote.SessionUpload;
 using Torlara.Runtime.Caching;
+using Torlara.Runtime.Display.Data;
 using Torlara.Utils;
 using UnityEngine.StandIn;
 using Xunit;
@@ -178,6 +179,26 @@ public class TorlaraRulesTests : TorlaraTestBase
 
         Assert.True(Engine.RunUntil(() => cache.IsAdCachedForID(2), 3));
         Assert.Equal(new[] { 1, 2 }, cached);
+    }
+
+    // A set adds a viewing once; two sets add up by campaign and keep what only one of them has.
+    [Fact]
+    public void ViewershipSetsAddUpTheirViewing()
+    {
+        Func<string, float, DisplayViewership> shown = (campaign, seconds) =>
+        {
+            DisplayViewership viewership = new DisplayViewership(0, campaign, null);
+            viewership.IncrementDuration(seconds);
+            return viewership;
+        };
+        DisplayViewershipSet own = new DisplayViewershipSet(), other = new DisplayViewershipSet();
+        own.AddViewership(shown("spring", 2));
+        own.AddViewership(shown("winter", 4));
+        other.AddViewership(shown("spring", 3));
+        other.AddViewership(shown("summer", 1));
+
+        Assert.Equal("spring>2,winter>4", own.ToString());
+        Assert.Equal("spring>5,winter>4,summer>1", own.Add(other).ToString());
     }
 
     // Several sessions go one after another, each once, and the handler hears once; a second batch on the

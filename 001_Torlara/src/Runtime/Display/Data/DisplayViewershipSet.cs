@@ -35,11 +35,10 @@ namespace Torlara.Runtime.Display.Data
 
         private int IndexOf(DisplayViewership aViewership)
         {
-            // The first entry is inserted here directly, which puts it at index 0.
+            // An empty set has no match; AddViewership then appends the first entry, at index 0.
             if (viewerships.Count == 0)
             {
-                viewerships.Add(aViewership);
-                return 0;
+                return -1;
             }
 
             for (int i = 0; i < viewerships.Count; i++)
@@ -91,7 +90,7 @@ namespace Torlara.Runtime.Display.Data
 
         /// <summary>
         /// Builds a new set; neither input list is changed. When only one side has entries, those
-        /// entries are copied as they are.
+        /// entries are copied as they are, and so are the entries that match none on the other side.
         /// </summary>
         internal DisplayViewershipSet Add(DisplayViewershipSet other)
         {
@@ -124,6 +123,17 @@ namespace Torlara.Runtime.Display.Data
                         if (viewership != null)
                             addedViewerships.AddViewership(viewership);
                     }
+                }
+                // Entries with no match on the other side are copied as they are.
+                for (int i = 0; i < ownCopy.Length; i++)
+                {
+                    if (addedViewerships.IndexOf(ownCopy[i]) == -1)
+                        addedViewerships.AddViewership(ownCopy[i]);
+                }
+                for (int j = 0; j < copy.Length; j++)
+                {
+                    if (addedViewerships.IndexOf(copy[j]) == -1)
+                        addedViewerships.AddViewership(copy[j]);
                 }
             }
 
