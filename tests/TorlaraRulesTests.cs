@@ -161,9 +161,12 @@ public class TorlaraRulesTests : TorlaraTestBase
         Assert.False(runSpeedTest(new NetSpeedTestOptions("not a link", 1, 1, 3)).success);
     }
 
-    // A display and a download both ask for ad 1: the queue drops the cached head and goes on to ad 2.
-    [Fact]
-    public void CacheQueueMovesPastAnAdAlreadyCached()
+    // A display and a download both ask for ad 1, or ad 1's file fails to load: the queue drops its head and
+    // goes on to ad 2.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void CacheQueueMovesPastAnAdAlreadyCachedOrUnreadable(bool unreadable)
     {
         long now = Now;
         StoreAd(1, 1, now - 1000, now + 60000);
@@ -172,13 +175,14 @@ public class TorlaraRulesTests : TorlaraTestBase
         campaign.CheckForInconsistencies();
         Cache cache = new Cache();
         campaign.InjectCache(cache);
+        if (unreadable) File.Delete(LocalPaths.hermesDirectory + AdName(1, 1, now - 1000, now + 60000));
 
         cache.RequestCachingForID(1);
         cache.HandleOnAdImageDownloaded(0);
         cache.HandleOnAdImageDownloaded(1);
 
         Assert.True(Engine.RunUntil(() => cache.IsAdCachedForID(2), 3));
-        Assert.Equal(new[] { 1, 2 }, cached);
+        Assert.Equal(unreadable ? new[] { 2 } : new[] { 1, 2 }, cached);
     }
 
     // A set adds a viewing once; two sets add up by campaign and keep what only one of them has.

@@ -107,7 +107,7 @@ namespace Torlara.Runtime.Caching
 		IEnumerator ProcessCachingRequest() {
 
             // Reads the head again instead of taking a parameter; the head stays in place until
-            // the load succeeds.
+            // the load ends.
             int indexToBeCached = requestedIDs[0] - 1;
             int idToBeCached = indexToBeCached + 1;
 
@@ -128,8 +128,7 @@ namespace Torlara.Runtime.Caching
                 cachedTexture = imageLoader.textureNonReadable;
 
                 cachables[indexToBeCached].OnCached(cachedTexture);
-                // The head is removed only on success; on error it stays at the front and blocks
-                // later IDs.
+                // The head is removed when its load ends: here on success, below on error.
                 requestedIDs.RemoveAt(0);
                 
                 Console.Log("Remaing caching request count : " + requestedIDs.Count);
@@ -142,6 +141,9 @@ namespace Torlara.Runtime.Caching
 
             else {
                 Console.Error("Error caching from drive for ID " + idToBeCached);
+                // Back to downloaded, so a later request for this ID loads it again.
+                cachables[indexToBeCached].OnDownloaded();
+                requestedIDs.RemoveAt(0);
             }
             
 		}
