@@ -66,5 +66,8 @@ namespace UnityEngine
 		public Texture2D texture { get { return Texture2D.FromImage(_bytes); } }
 
 		public Texture2D textureNonReadable { get { return Texture2D.FromImage(_bytes); } }
+
+		// Nothing native is held here.
+		public void Dispose() { }
 	}
 }

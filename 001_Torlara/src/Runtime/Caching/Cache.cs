@@ -145,7 +145,7 @@ namespace Torlara.Runtime.Caching
                 cachables[indexToBeCached].OnDownloaded();
                 requestedIDs.RemoveAt(0);
             }
-            
+            imageLoader.Dispose();
 		}
 
 
