@@ -124,7 +124,9 @@ namespace Torlara.Runtime.Caching
             if (string.IsNullOrEmpty(imageLoader.error))
             {
                 Texture2D cachedTexture = new Texture2D(1, 1, TextureFormat.DXT5, false);
-                // The placeholder texture is replaced by the loader's non-readable texture.
+                // The placeholder texture is destroyed and replaced by the loader's non-readable
+                // texture.
+                Object.Destroy(cachedTexture);
                 cachedTexture = imageLoader.textureNonReadable;
 
                 cachables[indexToBeCached].OnCached(cachedTexture);
