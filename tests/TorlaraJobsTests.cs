@@ -210,6 +210,30 @@ public class TorlaraJobsTests : TorlaraTestBase
         Assert.Contains("\"impressionsShown\":1", File.ReadAllText(LocalPaths.prophetDirectory + "standin-campaign.txt"));
     }
 
+    // T2: two displays start (OnEnable, then Start) and see a level load while active; the first is then
+    // disabled and leaves no handler behind: it keeps its texture while the second gets the ad, or uses it up
+    // and falls back to its own texture.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void DisabledDisplayLeavesNoHandlerBehind(bool adCachedFirst)
+    {
+        Online(ads: 1, cap: 1);
+        SDK.InitForAndroid(GameID);
+        if (adCachedFirst) Assert.True(Engine.RunUntil(() => cached.Count == 1, 5));
+        Texture2D secondOwn = new Texture2D(4, 4);
+        Renderer first = CreateDisplay(1, new Texture2D(4, 4)), second = CreateDisplay(1, secondOwn);
+        Texture firstShown = first.material.mainTexture;
+        Engine.Frame();
+        Engine.LevelLoaded(1);
+        first.gameObject.SetActive(false);
+        Engine.LevelLoaded(2);
+
+        Assert.True(Engine.RunUntil(() => adCachedFirst ? notAvailable == 1 : second.material.mainTexture != secondOwn, 8));
+        Assert.Equal(adCachedFirst, second.material.mainTexture == secondOwn);
+        Assert.Same(firstShown, first.material.mainTexture);
+    }
+
     // T3 online: a pause before any ad leaves the SDK running; on quit the display reports, each level that
     // showed an ad is kept with only its own viewing, and the session is uploaded (kept in the backup when the
     // network is lost before the quit).

@@ -26,7 +26,7 @@ namespace Torlara.Runtime.Display
         private string _gameObjectName;
         private DisplayViewershipSet viewershipSet;
 
-        private bool isDeactivated;
+        private bool isDeactivated = true;
         private Task updaterTask;
 
         #region Event Subscriptions
@@ -62,6 +62,11 @@ namespace Torlara.Runtime.Display
         #region Init Methods
         private void Init()
         {
+            // OnEnable and then Start both call this on the first enable; an active display stays
+            // as it is.
+            if (!isDeactivated)
+                return;
+
             SaveConfig();
             SubscribeToLifecycleEvents();
             Activate();
@@ -100,6 +105,7 @@ namespace Torlara.Runtime.Display
             {
                 Fallback();
                 // Wait for this id's ad to be cached; HandleOnAdCached ignores other ids.
+                Cache.Events.OnAdCached -= HandleOnAdCached;
                 Cache.Events.OnAdCached += HandleOnAdCached;
             }
 
@@ -131,6 +137,7 @@ namespace Torlara.Runtime.Display
             Enable();
 
             // When the campaign runs out, the display re-activates and requests a fresh ad.
+            Domain.Ads.Campaign.Events.OnImpressionsFullyConsumed -= HandleOnCampaignExhausted;
             Domain.Ads.Campaign.Events.OnImpressionsFullyConsumed += HandleOnCampaignExhausted; ;
         }
 
