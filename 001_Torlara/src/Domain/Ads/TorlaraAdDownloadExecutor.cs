@@ -28,6 +28,7 @@ namespace Torlara.Domain.Ads{
 			// DownloadFileCompleted fires on success, error and cancel alike.
 			webClient.DownloadFileCompleted += (sender, e) => {
 				invokingCampaignDownloadResource.AdDownloaded(torlaraAdToDownload);
+				webClient.Dispose();
 			};
 
 			webClient.DownloadFileAsync(new System.Uri(torlaraAdToDownload.ServerPath), localFilePath);
