@@ -1,12 +1,16 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using Torlara;
 using Torlara.DataAccess;
 using Torlara.Domain.Ads;
 using Torlara.NetSpeedTestTools;
+using Torlara.Remote;
+using Torlara.Remote.AdServer;
 using Torlara.Remote.SessionUpload;
 using Torlara.Runtime.Caching;
+using Torlara.Runtime.Display.Data;
 using Torlara.Utils;
 using UnityEngine.StandIn;
 using Xunit;
@@ -119,7 +123,8 @@ public class TorlaraRulesTests : TorlaraTestBase
         finally { Campaign.Events.OnImpressionsFullyConsumed -= onConsumed; }
     }
 
-    // Five runs by default; here two results are averaged, and the test gives up after its allowed failures.
+    // Five runs by default; here two results are averaged, and the test gives up after its allowed failures,
+    // reported once, also when a run cannot start.
     [Fact]
     public void SpeedTestAveragesItsResultsAndCountsFailures()
     {
@@ -133,8 +138,11 @@ public class TorlaraRulesTests : TorlaraTestBase
         Func<NetSpeedTestOptions, NetSpeedTestResultValues> runSpeedTest = options =>
         {
             NetSpeedTestResultValues delivered = null;
-            new NetSpeedTestResource().RunSpeedTest(options, new SpeedTestResult { resultValues = r => delivered = r });
+            int deliveries = 0;
+            new NetSpeedTestResource().RunSpeedTest(options, new SpeedTestResult { resultValues = r => { delivered = r; deliveries++; } });
             Assert.True(Engine.RunUntil(() => delivered != null, 5));
+            Engine.RunFrames(30);
+            Assert.Equal(1, deliveries);
             return delivered;
         };
         Online();
@@ -150,11 +158,15 @@ public class TorlaraRulesTests : TorlaraTestBase
             Assert.False(result.success);
             Assert.Equal(5, failing.Requests);
         }
+        Assert.False(runSpeedTest(new NetSpeedTestOptions("not a link", 1, 1, 3)).success);
     }
 
-    // A display and a download both ask for ad 1: the queue drops the cached head and goes on to ad 2.
-    [Fact]
-    public void CacheQueueMovesPastAnAdAlreadyCached()
+    // A display and a download both ask for ad 1, or ad 1's file fails to load: the queue drops its head and
+    // goes on to ad 2.
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void CacheQueueMovesPastAnAdAlreadyCachedOrUnreadable(bool unreadable)
     {
         long now = Now;
         StoreAd(1, 1, now - 1000, now + 60000);
@@ -163,29 +175,87 @@ public class TorlaraRulesTests : TorlaraTestBase
         campaign.CheckForInconsistencies();
         Cache cache = new Cache();
         campaign.InjectCache(cache);
+        if (unreadable) File.Delete(LocalPaths.hermesDirectory + AdName(1, 1, now - 1000, now + 60000));
 
         cache.RequestCachingForID(1);
         cache.HandleOnAdImageDownloaded(0);
         cache.HandleOnAdImageDownloaded(1);
 
         Assert.True(Engine.RunUntil(() => cache.IsAdCachedForID(2), 3));
-        Assert.Equal(new[] { 1, 2 }, cached);
+        Assert.Equal(unreadable ? new[] { 2 } : new[] { 1, 2 }, cached);
     }
 
-    // Several sessions go one after another, each once, and the handler hears once.
+    // A set adds a viewing once; two sets add up by campaign and keep what only one of them has.
+    [Fact]
+    public void ViewershipSetsAddUpTheirViewing()
+    {
+        Func<string, float, DisplayViewership> shown = (campaign, seconds) =>
+        {
+            DisplayViewership viewership = new DisplayViewership(0, campaign, null);
+            viewership.IncrementDuration(seconds);
+            return viewership;
+        };
+        DisplayViewershipSet own = new DisplayViewershipSet(), other = new DisplayViewershipSet();
+        own.AddViewership(shown("spring", 2));
+        own.AddViewership(shown("winter", 4));
+        other.AddViewership(shown("spring", 3));
+        other.AddViewership(shown("summer", 1));
+
+        Assert.Equal("spring>2,winter>4", own.ToString());
+        Assert.Equal("spring>5,winter>4,summer>1", own.Add(other).ToString());
+    }
+
+    // Several sessions go one after another, each once, and the handler hears once; a second batch on the
+    // same resource starts again from its first session.
     [Fact]
     public void SessionUploadSendsEachSessionOnce()
     {
         Online();
         int done = 0;
         SessionUploadResponse.Scenario outcome = SessionUploadResponse.Scenario.Timeout;
-        new SessionUploadResource().UploadSessionJSONs(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, r => { outcome = r.GetScenario(); done++; });
+        SessionUploadResource resource = new SessionUploadResource();
+        resource.UploadSessionJSONs(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, r => { outcome = r.GetScenario(); done++; });
 
         Assert.True(Engine.RunUntil(() => done > 0 && server.SessionCount == 3, 5));
         Engine.RunFrames(5);
         Assert.Equal(1, done);
         Assert.Equal(SessionUploadResponse.Scenario.Success, outcome);
         Assert.Equal(new[] { "{\"n\":1}", "{\"n\":2}", "{\"n\":3}" }, server.Sessions);
+
+        resource.UploadSessionJSONs(new[] { "{\"n\":4}" }, r => done++);
+        Assert.True(Engine.RunUntil(() => done == 2, 5));
+        Assert.Equal("{\"n\":4}", server.Sessions[3]);
+    }
+
+    // The connection test (a form post) finds the server online. Offline, the campaign request reports a
+    // failure, and a values upload ends without its reply throwing.
+    [Fact]
+    public void RequestsReportTheirOutcome()
+    {
+        Online();
+        bool? online = null;
+        MongoServerTest.Events.TestDoneHandler onTestDone = (result, test) => online = result;
+        MongoServerTest.Events.OnTestDone += onTestDone;
+        new MongoServerTest().CheckIfOnline();
+        Engine.RunUntil(() => online != null, 5);
+        MongoServerTest.Events.OnTestDone -= onTestDone;
+        Assert.True(online);
+
+        Offline();
+        AdServerResponse reply = null;
+        StringWriter output = new StringWriter();
+        TextWriter saved = System.Console.Out;
+        System.Console.SetOut(output);
+        try
+        {
+            new AdServerRequestExecutor().UploadValues(new NameValueCollection(), r => reply = r);
+            new AsyncValuesUploadExecutor().Upload(new NameValueCollection(), TorlaraRemoteGlossary.oracleApi);
+            Assert.True(Engine.RunUntil(() => reply != null, 5));
+            Engine.RunFrames(5);
+        }
+        finally { System.Console.SetOut(saved); }
+        Assert.Equal(HermesResponseCase.Fail, reply.responseValues.ResponseCase);
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]

@@ -107,7 +107,7 @@ namespace Torlara.Runtime.Caching
 		IEnumerator ProcessCachingRequest() {
 
             // Reads the head again instead of taking a parameter; the head stays in place until
-            // the load succeeds.
+            // the load ends.
             int indexToBeCached = requestedIDs[0] - 1;
             int idToBeCached = indexToBeCached + 1;
 
@@ -124,12 +124,13 @@ namespace Torlara.Runtime.Caching
             if (string.IsNullOrEmpty(imageLoader.error))
             {
                 Texture2D cachedTexture = new Texture2D(1, 1, TextureFormat.DXT5, false);
-                // The placeholder texture is replaced by the loader's non-readable texture.
+                // The placeholder texture is destroyed and replaced by the loader's non-readable
+                // texture.
+                Object.Destroy(cachedTexture);
                 cachedTexture = imageLoader.textureNonReadable;
 
                 cachables[indexToBeCached].OnCached(cachedTexture);
-                // The head is removed only on success; on error it stays at the front and blocks
-                // later IDs.
+                // The head is removed when its load ends: here on success, below on error.
                 requestedIDs.RemoveAt(0);
                 
                 Console.Log("Remaing caching request count : " + requestedIDs.Count);
@@ -142,8 +143,11 @@ namespace Torlara.Runtime.Caching
 
             else {
                 Console.Error("Error caching from drive for ID " + idToBeCached);
+                // Back to downloaded, so a later request for this ID loads it again.
+                cachables[indexToBeCached].OnDownloaded();
+                requestedIDs.RemoveAt(0);
             }
-            
+            imageLoader.Dispose();
 		}
 
 
