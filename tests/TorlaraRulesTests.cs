@@ -146,7 +146,8 @@ public class TorlaraRulesTests : TorlaraTestBase
             return delivered;
         };
         Online();
-        NetSpeedTestResultValues result = runSpeedTest(new NetSpeedTestOptions("http://speed.example/file", 1, 2, 3));
+        // 60 s of game time (3 s of real time) without progress: a first, cold download is not taken for a stall.
+        NetSpeedTestResultValues result = runSpeedTest(new NetSpeedTestOptions("http://speed.example/file", 1, 2, 60));
         Assert.True(result.success);
         Assert.True(result.speedInMbps > 0);
         Assert.Equal(2, server.Requests.Count(r => r == "GET http://speed.example/file"));
