@@ -35,12 +35,6 @@ namespace Torlara.Runtime.Display.Data
 
         private int IndexOf(DisplayViewership aViewership)
         {
-            // An empty set has no match; AddViewership then appends the first entry, at index 0.
-            if (viewerships.Count == 0)
-            {
-                return -1;
-            }
-
             for (int i = 0; i < viewerships.Count; i++)
             {
                 if (viewerships[i].Name.Equals(aViewership.Name))
