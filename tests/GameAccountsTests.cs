@@ -349,9 +349,9 @@ public class GameAccountsTests
 		M.faceBookPostMsg = "I scored 50";
 		FacebookLogin("fb100", "Asha", 10);
 		Assert.True(game.RunUntil(() => FaceBookLoginmanager.FacebookUsername == "Asha"));
-		Assert.Empty(Facebook.StandIn.Posts());
+		Assert.Empty(Facebook.StandIn.Posts);
 		new FaceBookLoginmanager(true).Login();
-		Assert.True(game.RunUntil(() => Facebook.StandIn.Posts().Count == 1));
+		Assert.True(game.RunUntil(() => Facebook.StandIn.Posts.Count == 1));
 	}
 
 	[Theory]

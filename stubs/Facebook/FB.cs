@@ -60,7 +60,7 @@ public static class FB
 		if (method == HttpMethod.GET && steps.Length == 2 && steps[1] == "scores")
 			return new FBResult(Scores(steps[0] == "me" ? StandIn.UserId : null));
 		if (method == HttpMethod.POST) {
-			StandIn.Posted(query);
+			StandIn.Posts.Add(query);
 			return new FBResult("{\"id\":" + Json(StandIn.UserId + "_post") + "}");
 		}
 		return new FBResult("", "Unsupported request: " + method + " " + query);

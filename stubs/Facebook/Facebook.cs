@@ -15,7 +15,6 @@ namespace Facebook
 	public static class StandIn
 	{
 		static readonly Dictionary<string, KeyValuePair<string, long>> scores = new Dictionary<string, KeyValuePair<string, long>>();
-		static readonly List<string> posts = new List<string>();
 		static bool cancelNext;
 
 		static StandIn() { Reset(); }
@@ -26,13 +25,16 @@ namespace Facebook
 
 		public static string UserEmail { get; private set; }
 
+		// Graph queries of every POST (the game's feed posts), in order.
+		public static List<string> Posts { get; private set; }
+
 		// Back to the environment's user, logged out, no scores, posts or pending cancel.
 		public static void Reset()
 		{
 			SetUser(Environment.GetEnvironmentVariable("FACEBOOK_USER_ID"), Environment.GetEnvironmentVariable("FACEBOOK_USER_NAME"),
 				Environment.GetEnvironmentVariable("FACEBOOK_USER_EMAIL"));
 			scores.Clear();
-			posts.Clear();
+			Posts = new List<string>();
 			cancelNext = false;
 		}
 
@@ -53,11 +55,6 @@ namespace Facebook
 		{
 			scores[id] = new KeyValuePair<string, long>(name, score);
 		}
-
-		// The Graph POSTs made so far (the game's feed posts), as their queries.
-		public static List<string> Posts() { return new List<string>(posts); }
-
-		internal static void Posted(string query) { posts.Add(query); }
 
 		internal static bool TakeCancel()
 		{
