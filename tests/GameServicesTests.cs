@@ -66,7 +66,7 @@ public class GameServicesTests : IDisposable
 		IReward reward = RewardAPI.RewardList[0];
 		Assert.Equal("Signed bat", reward.RewardName);
 		Assert.Equal("A bat signed by the team", reward.RewardDescription);
-		Assert.Equal(Picture, reward.ServerAddress0fRewardImage);
+		Assert.Equal(Picture, reward.ServerAddressOfRewardImage);
 		Assert.NotNull(reward.RewardPic);
 		Assert.False(game.Loading.isLoaderOn);
 		Assert.False(game.RunUntil(() => RewardAPI.RewardList.Count > 1, 0.3f));

@@ -28,7 +28,7 @@ public interface IReward
 			get;
 		}
 	
-		 string ServerAddress0fRewardImage 
+		 string ServerAddressOfRewardImage 
 		{
 			get;
 			set;

@@ -43,7 +43,7 @@ public class RewardAPI :IReward{
 					// before any field is set.
 					if(fileList[i].description.StartsWith("com.shephertz.app42"))
 						continue;
-					_reward.ServerAddress0fRewardImage=fileList[i].GetUrl();
+					_reward.ServerAddressOfRewardImage=fileList[i].GetUrl();
 					// The static url is overwritten on each match, so it ends up holding the last
 					// accepted file's address.
 					url=fileList[i].GetUrl();
@@ -80,7 +80,7 @@ public class RewardAPI :IReward{
 		RewardCoins=0;
 		RewardDescription=string.Empty;
 		RewardPic=null;
-		ServerAddress0fRewardImage=string.Empty;
+		ServerAddressOfRewardImage=string.Empty;
 		RewardList=new List<IReward>();
 		// The first instance built with a service becomes myreward; later instances do not replace
 		// it.
@@ -104,7 +104,7 @@ public class RewardAPI :IReward{
 		get;
 		set;
 	}
-	public string ServerAddress0fRewardImage {
+	public string ServerAddressOfRewardImage {
 		get;
 		set;
 	}
