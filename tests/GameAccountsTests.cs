@@ -292,7 +292,7 @@ public class GameAccountsTests
 
 		M.Total_Coins = 3100;
 		var lookup = (App42CallBack)System.Activator.CreateInstance(
-			typeof(DataFetcher).GetNestedType("FetchDataResponse12", System.Reflection.BindingFlags.NonPublic));
+			typeof(DataFetcher).GetNestedType("FetchDataResponseOfFb", System.Reflection.BindingFlags.NonPublic));
 		lookup.OnException(new App42Exception("{\"httpErrorCode\":\"401\",\"appErrorCode\":\"1401\"}"));
 		Assert.Equal(3100, M.Total_Coins);
 	}

@@ -38,13 +38,13 @@ public class DataFetcher : App42API
         try
         {
             StorageService storageService = sp.BuildStorageService();
-            storageService.FindDocumentByKeyValue(_database, _collectionname, "id", FB.UserId, new FetchDataResponse12());
+            storageService.FindDocumentByKeyValue(_database, _collectionname, "id", FB.UserId, new FetchDataResponseOfFb());
         }
         catch (Exception e)
         {
         }
     }
-    private class FetchDataResponse12 : App42CallBack
+    private class FetchDataResponseOfFb : App42CallBack
     {
         public void OnSuccess(object response)
         {
