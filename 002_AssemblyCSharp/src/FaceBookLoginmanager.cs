@@ -20,16 +20,16 @@ public class FaceBookLoginmanager
         msgpost = string.Empty;
 	}
     /// <summary>
-    /// a sets whether a login is for posting a message; the message defaults to empty.
+    /// loginToPost sets whether a login is for posting a message; the message defaults to empty.
     /// </summary>
-    public FaceBookLoginmanager(bool a)
+    public FaceBookLoginmanager(bool loginToPost)
     {
-        isMessagePost = a;
+        isMessagePost = loginToPost;
         msgpost = string.Empty;
     }
-    public FaceBookLoginmanager(bool a,string message)
+    public FaceBookLoginmanager(bool loginToPost,string message)
     {
-        isMessagePost = a;
+        isMessagePost = loginToPost;
         msgpost = message;
     }
 	/// <summary>

@@ -68,23 +68,23 @@ public class FacebookDataReciever : IPullFacebookData {
     {
         bool IsSessionValid();
         bool IsPermissionToPost(string[] permission);
-        void Request(string a, int b);
+        void Request(string query, int type);
         void OnPostGraphComplete(string error, object result);
         void RequestPermissionToPost(string req, long score);
     }
 	#region Login Stuff
-    public void Request(string a, TypeOFRequest type)
+    public void Request(string query, TypeOFRequest type)
 	{
 		// Each request type routes the Graph response to its own parser; other values send no
 		// request.
 		switch (type)
 		{
 			case (TypeOFRequest.MYSCORE):
-			FB.API((a), Facebook.HttpMethod.GET, GetScore);
+			FB.API(query, Facebook.HttpMethod.GET, GetScore);
 			break;
 
 			case (TypeOFRequest.LEADERBOARD):
-			FB.API((a), Facebook.HttpMethod.GET, OnLeaderboardComplete);
+			FB.API(query, Facebook.HttpMethod.GET, OnLeaderboardComplete);
 			break;
 		}
 	}

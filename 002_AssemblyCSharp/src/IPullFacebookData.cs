@@ -14,7 +14,7 @@ public interface IPullFacebookData
 	
 	bool IsPermission(string[] permission);
 	
-	void Request ( string a, FacebookDataReciever.TypeOFRequest t);
+	void Request ( string query, FacebookDataReciever.TypeOFRequest type);
 	
 	void GetLeaderBoard(string fbappid);
 }

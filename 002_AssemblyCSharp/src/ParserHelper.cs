@@ -16,14 +16,14 @@ public class ParserHelper  {
 	/// <summary>
 	/// It'll give a parsed version of result
 	/// </summary>
-	/// <param name="o">O.</param>
+	/// <param name="response">The map-reduce response.</param>
 	/// <param name="mapReduceType">Map reduce type.</param>
-	public static void GetParse(object o ,GameManager.TypeOfMapReduceRequest mapReduceType)
+	public static void GetParse(object response ,GameManager.TypeOfMapReduceRequest mapReduceType)
 	{
 		// Any failure, such as a missing level, a failed cast or a duplicate _id in
 		// Dictionary.Add, ends in the empty catch. Entries added before the failure stay.
 		try{	
-			Hashtable stateInfo = MiniJSON.jsonDecode(o.ToString()) as Hashtable;
+			Hashtable stateInfo = MiniJSON.jsonDecode(response.ToString()) as Hashtable;
 			if(stateInfo.ContainsKey("app42")){
 				stateInfo=stateInfo["app42"] as Hashtable;
 				if(stateInfo.ContainsKey("response")){

@@ -160,27 +160,27 @@ public class LoadReward : MonoBehaviour {
 	/// <summary>
 	/// Exceptions from starting the download are swallowed, and that reward is never listed.
 	/// </summary>
-	public void LoadImage1(string a,RewardAPI r){
+	public void LoadImage1(string url,RewardAPI reward){
 		try {
-			StartCoroutine (LoadImages(a,r));
+			StartCoroutine (LoadImages(url,reward));
 		}
 		catch (Exception)
 		{
 		}
 
 	}
-	IEnumerator LoadImages(string a,RewardAPI r)
+	IEnumerator LoadImages(string url,RewardAPI reward)
 	{
-		IEnumerator e = LoadImage(a, r);
+		IEnumerator e = LoadImage(url, reward);
 		while(e.MoveNext())
 		{
 			yield return e.Current;
 		}
 	}
-	IEnumerator LoadImage(string a,RewardAPI r)
+	IEnumerator LoadImage(string url,RewardAPI reward)
 	{
 
-		WWW imgresponse = new WWW (a);
+		WWW imgresponse = new WWW (url);
 
 		yield return imgresponse;
 		while (!imgresponse.isDone) {
@@ -189,8 +189,8 @@ public class LoadReward : MonoBehaviour {
 		// If the download fails, the reward is left out of RewardList and nothing reports it.
 		if (imgresponse.error == null) {
 				image = imgresponse.texture;
-				r.RewardPic=imgresponse.texture;
-				RewardAPI.RewardList.Add(r);
+				reward.RewardPic=imgresponse.texture;
+				RewardAPI.RewardList.Add(reward);
 		}
 	}
 }

@@ -20,8 +20,8 @@ public class ScoreBoardApiResponse : XTPLCallBack
 	{
 		object loclock=new object();
 		lock(loclock){
-		string t=Encoding.UTF8.GetString(result);
-		Hashtable hash=MiniJSON.jsonDecode(t) as Hashtable;
+		string response=Encoding.UTF8.GetString(result);
+		Hashtable hash=MiniJSON.jsonDecode(response) as Hashtable;
 		if(hash==null) return;
 		// Status is copied before the key check, so a response without it overwrites the previous
 		// status with whatever GetObject gives back.
