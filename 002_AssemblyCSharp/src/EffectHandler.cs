@@ -57,9 +57,9 @@ public class EffectHandler : MonoBehaviour
 		}
 		if (GameManager.SharedInstance.isFunMode)
 			EffectType.GetComponent<Animation> ().GetComponent<Animation> () ["EffectUmpireDecision"].speed = 4 ;
-		// Picks the texture as 264 plus the effect's ordinal, so IMAGE_TYPE entries from 264 must
-		// stay in the same order as EFFECTS.
-		EffectType.GetComponent<Renderer> ().material.mainTexture = Images.getTexture ((IMAGE_TYPE)(264 + (int)effect)) ;
+		// Picks the texture as TEX_EFFECT_1_RUN plus the effect's ordinal, so IMAGE_TYPE entries from
+		// TEX_EFFECT_1_RUN must stay in the same order as EFFECTS.
+		EffectType.GetComponent<Renderer> ().material.mainTexture = Images.getTexture (IMAGE_TYPE.TEX_EFFECT_1_RUN + (int)effect) ;
 
 
 		// Shared glow, blur and patch textures are loaded only once, detected by glowRight still

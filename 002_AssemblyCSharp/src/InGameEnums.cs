@@ -1,5 +1,5 @@
-// EffectHandler draws (IMAGE_TYPE)(264 + effect): the effects keep the order of the TEX_EFFECT_*
-// textures from TEX_EFFECT_1_RUN (264). NONE and DUCK_ANIMATION come after them, so neither shows
+// EffectHandler draws TEX_EFFECT_1_RUN + effect: the effects keep the order of the TEX_EFFECT_*
+// textures from TEX_EFFECT_1_RUN. NONE and DUCK_ANIMATION come after them, so neither shows
 // a texture nor counts among the run effects 0 to 2 that return to the pitch.
 public enum EFFECTS
 {
