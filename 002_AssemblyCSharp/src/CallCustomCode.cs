@@ -95,8 +95,6 @@ public class CallCustomCode : MonoBehaviour {
 				GameManager.SharedInstance.timestatusPosY=33.4f;
 
 				day=json["rem"] as string;
-				string time1=string.Empty;
-				time1=day;
 				string[] splitArray = day.Split(':');
 				string hours = splitArray[0];
 

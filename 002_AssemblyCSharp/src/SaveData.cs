@@ -222,7 +222,7 @@ public class SaveData:App42API
 		{
 			// Here id is the key name and keyvalue its value. The callback then inserts this
 			// instance's JSON as well.
-			storageService.DeleteDocumentsByKeyValue(_database,_collectionname,id,(object)keyvalue,new DeletePlayerDataCallBack(this));
+			storageService.DeleteDocumentsByKeyValue(_database,_collectionname,id,keyvalue,new DeletePlayerDataCallBack(this));
 		}
 		catch(System.Exception)
 		{

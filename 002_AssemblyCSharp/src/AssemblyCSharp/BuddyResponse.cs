@@ -20,8 +20,7 @@ public class BuddyResponse : App42CallBack
 		result=buddy.ToString();
 		try{
 			if(buddy is Buddy){
-				Buddy bud = (Buddy)buddy;
-				result=bud.ToString();
+				result=buddy.ToString();
 				
 			}else{
 				// Any response that is not a Buddy is cast to a list, and only its first element

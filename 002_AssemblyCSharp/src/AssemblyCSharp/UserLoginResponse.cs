@@ -49,8 +49,7 @@ namespace AssemblyCSharp
 			try{
 				if(user is User)
 				{
-					User user1=(User)user;
-					result = user1.ToString();
+					result = user.ToString();
 					
 					UserService userService = GameManager.sp.BuildUserService();
 					//calling fetch user to get more detail of user
