@@ -44,34 +44,34 @@ public class LeadBoltAds : MonoBehaviour {
 	 	
     	 	 if(!Application.isEditor)
 		{
-	     	 using(AndroidJavaObject ob_Toast = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
-		 		ob_Toast.Call ("loadAd","YOUR_LEADBOLT_FULLSCREEN_SECTION_ID");
+	     	 using(AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
+		 		leadBolt.Call ("loadAd","YOUR_LEADBOLT_FULLSCREEN_SECTION_ID");
 		 	}
 	 	 }
 	 }
 	 
 	 public void DestroyFullScreenAds() {
 
-		using(AndroidJavaObject ob_Toast = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
-			ob_Toast.Call ("destroyAd");
+		using(AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
+			leadBolt.Call ("destroyAd");
 		}
 		
 	 }
 	 
 	 public void AppWall(){
-	     using(AndroidJavaObject ob_Toast = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
-			ob_Toast.Call ("loadAd","YOUR_LEADBOLT_APPWALL_SECTION_ID");
+	     using(AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
+			leadBolt.Call ("loadAd","YOUR_LEADBOLT_APPWALL_SECTION_ID");
 		 }
 	 }
 	 
 	 public void AlertAds(){
-	     using(AndroidJavaObject ob_Toast = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
-			ob_Toast.Call ("loadAd","YOUR_LEADBOLT_ALERT_SECTION_ID");
+	     using(AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
+			leadBolt.Call ("loadAd","YOUR_LEADBOLT_ALERT_SECTION_ID");
 		 }
 	 }
 	 public void AudioAds(){
-	     using(AndroidJavaObject ob_Toast = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
-			ob_Toast.Call ("loadAudioAd","YOUR_LEADBOLT_AUDIO_SECTION_ID");
+	     using(AndroidJavaObject leadBolt = new AndroidJavaObject("com.unity.wrapper.LeadBoltUnity", jo)){
+			leadBolt.Call ("loadAudioAd","YOUR_LEADBOLT_AUDIO_SECTION_ID");
 		 }
 	 }
 }

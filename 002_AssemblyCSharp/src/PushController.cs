@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class PushController : MonoBehaviour {
 	public const string UnityRegistrationMethod="StoreDeviceId";
-	private AndroidJavaObject testobj;
+	private AndroidJavaObject pushService;
 	string message="No Message yet";
 	string userName=string.Empty;
 	string myMsg="Hi I am using Push App42";
@@ -93,13 +93,13 @@ public class PushController : MonoBehaviour {
 			using(var actClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
 				playerActivityContext = actClass.GetStatic<AndroidJavaObject>("currentActivity");
-					using (AndroidJavaClass testcls = new AndroidJavaClass("com.shephertz.app42.android.pushservice.App42PushService")) 
+					using (AndroidJavaClass pushServiceClass = new AndroidJavaClass("com.shephertz.app42.android.pushservice.App42PushService")) 
 				{
-					if(testcls != null)
+					if(pushServiceClass != null)
 					{
-						testobj = testcls.CallStatic<AndroidJavaObject>("instance",playerActivityContext);
-						testobj.Call("setProjectNo",strParam);	
-						testobj.Call ("registerForNotification",registerationParams);
+						pushService = pushServiceClass.CallStatic<AndroidJavaObject>("instance",playerActivityContext);
+						pushService.Call("setProjectNo",strParam);	
+						pushService.Call ("registerForNotification",registerationParams);
 					}
 				}
 			}
@@ -115,12 +115,12 @@ public class PushController : MonoBehaviour {
 			using(var actClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
 				playerActivityContext = actClass.GetStatic<AndroidJavaObject>("currentActivity");
-				using (AndroidJavaClass testcls = new AndroidJavaClass("com.shephertz.app42.android.pushservice.App42PushService")) 
+				using (AndroidJavaClass pushServiceClass = new AndroidJavaClass("com.shephertz.app42.android.pushservice.App42PushService")) 
 				{
-					if(testcls != null)
+					if(pushServiceClass != null)
 					{
-						testobj = testcls.CallStatic<AndroidJavaObject>("instance",playerActivityContext);
-						testobj.Call("getLastMessage");	
+						pushService = pushServiceClass.CallStatic<AndroidJavaObject>("instance",playerActivityContext);
+						pushService.Call("getLastMessage");	
 					}
 				}
 			}
