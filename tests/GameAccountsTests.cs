@@ -417,7 +417,8 @@ public class GameAccountsTests
 			LeaderBoardManager.myCurrentLeaderBoard(GameManager.sp, DB, PLAYERS);
 			Assert.True(game.RunUntil(() => LeaderBoardManager.playerdatalist.Count == 10));
 			Assert.Equal(new[] { "stale", "p11", "p10", "p9", "p8", "p7", "p6", "p5", "p4", "p3" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
-			Assert.True(game.RunUntil(() => proxy.Requests.Any(r => r.Contains("graph.facebook.com"))));
+			// Mono's first proxied HTTPS request after other tests can take several seconds of real time to leave.
+			Assert.True(game.RunUntil(() => proxy.Requests.Any(r => r.Contains("graph.facebook.com")), 30));
 		} finally {
 			proxy.Stop();
 		}
