@@ -20,9 +20,9 @@ namespace Torlara.Runtime.Display.Data
 
         internal DisplayViewership(int index, Texture2D texture) : this (index, DEFAULT_NAME, texture) {}
 
-        internal DisplayViewership(int adID, string campaignID, Texture2D texture)
+        internal DisplayViewership(int adIndex, string campaignID, Texture2D texture)
         {
-            this.adIndex = adID;
+            this.adIndex = adIndex;
             this.campaignID = campaignID;
             this.texture = texture;
             this.duration = 0;

@@ -47,14 +47,14 @@ namespace Torlara.Runtime.Display.Data
         /// <summary>
         /// If no name matches, head stays where it was.
         /// </summary>
-        internal void SetAsCurrentViewership (DisplayViewership mode)
+        internal void SetAsCurrentViewership (DisplayViewership viewership)
         {
             if (viewerships == null || viewerships.Count == 0)
                 return;
 
             for (int i = 0; i < viewerships.Count; i++)
             {
-                if (viewerships[i].Name.Equals(mode.Name))
+                if (viewerships[i].Name.Equals(viewership.Name))
                     head = i;
             }
         }
