@@ -164,7 +164,7 @@ namespace Torlara.Utils {
 			// and the callback never runs.
 			if(executor == null) return;
 			running = true; 
-			executor.Execute(delegate(bool onDone) {
+			executor.Execute(delegate(bool done) {
 				// Stop runs before the callback, so Running is already false inside the callback.
 				Stop();
 				if(completed != null) {
