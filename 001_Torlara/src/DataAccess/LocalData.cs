@@ -14,15 +14,13 @@ namespace Torlara.DataAccess
         public static BackupReadResult ReadBackup()
         {
             string filepath = LocalPaths.dataPath;
-            BackupReadResult result;
 
             if (File.Exists(filepath))
             {
                 try
                 {
                     // One session JSON per line. The trailing newline leaves an empty last entry.
-                    result = BackupReadResult.CreateFrom(File.ReadAllText(filepath).Split('\n'));
-                    return result;
+                    return BackupReadResult.CreateFrom(File.ReadAllText(filepath).Split('\n'));
                 }
                 catch
                 {

@@ -200,8 +200,7 @@ namespace Torlara.Domain.Ads
 
             if (path != null && File.Exists(path))
             {
-                string text = File.ReadAllText(path);
-                this.oldImpressionsSet = Campaign.ShownImpressionsSet.FromJSON(text);
+                this.oldImpressionsSet = Campaign.ShownImpressionsSet.FromJSON(File.ReadAllText(path));
 
                 #pragma warning disable
                 DateTime currentTime = BerkleyTime.GetUTCNow();
