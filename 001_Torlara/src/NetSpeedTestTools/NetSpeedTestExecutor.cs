@@ -58,7 +58,7 @@ namespace Torlara.NetSpeedTestTools
             if (e.Error == null) {
                 testEndTime = DateTime.Now;
                 // Bytes times 8 over 1024 * 1024 gives megabits: 1,048,576 bytes is 8 Mb.
-                float dataDownloadedInMB = (float)(e.Result.Length * 8) / (float)(1024 * 1024);
+                float dataDownloadedInMB = (float)(e.Result.Length * 8) / (1024 * 1024);
                 float timeTakenInSec = (float)(testEndTime - testStartTime).TotalMilliseconds / 1000f;
                 // For example 8 Mb in 2 seconds gives 4 Mbps.
                 float speedInMbps = dataDownloadedInMB / timeTakenInSec;
