@@ -138,7 +138,7 @@ namespace Torlara.Runtime.Display
 
             // When the campaign runs out, the display re-activates and requests a fresh ad.
             Domain.Ads.Campaign.Events.OnImpressionsFullyConsumed -= HandleOnCampaignExhausted;
-            Domain.Ads.Campaign.Events.OnImpressionsFullyConsumed += HandleOnCampaignExhausted; ;
+            Domain.Ads.Campaign.Events.OnImpressionsFullyConsumed += HandleOnCampaignExhausted;
         }
 
         private void Fallback()
