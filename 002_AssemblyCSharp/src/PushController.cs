@@ -188,7 +188,7 @@ public class PushController : MonoBehaviour {
 						// An Earn message also resets the weekly tournament: it deletes the
 						// "RewardManagement" collection and zeroes the weekly runs before storing
 						// the amount. For example, "Earn*500" stores 500.
-						SaveData saveData=new SaveData(GameManager.sp,"CRICKET","RewardManagement");
+						SaveData saveData=new SaveData(GameManager.sp,GameManager.DATABASE,"RewardManagement");
 						saveData.DeleteCollection();
 						PlayerPrefs.SetInt("Weekly_Tournament_TotalRuns",0);						
 						PlayerPrefs.SetInt("ToEarnRewardMoney",result);

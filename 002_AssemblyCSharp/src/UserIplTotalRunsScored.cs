@@ -432,7 +432,7 @@ public class UserIplTotalRunsScored : App42CallBack
 				
 				// The daily collection name is built from the server date, so each day has its own
 				// collection.
-				iplLeaderBoard = new DailyIPLLeaderBoard(GameManager.sp, "CRICKET",
+				iplLeaderBoard = new DailyIPLLeaderBoard(GameManager.sp, GameManager.DATABASE,
 				                                         GameManager.ReplaceString(PlayerPrefs.GetString("currentDateFromServer")) + "_IPLUSERDAILYDATA");
 				
 				break;
@@ -440,19 +440,19 @@ public class UserIplTotalRunsScored : App42CallBack
 				
 			case IPLLeaderBoardType.FIVETHOUSANDSCORER:
 				
-				iplLeaderBoard = new FIVETHOUSANDSCORERLeaderBoard(GameManager.sp, "CRICKET",
+				iplLeaderBoard = new FIVETHOUSANDSCORERLeaderBoard(GameManager.sp, GameManager.DATABASE,
 				                                                   "IPLTOURNAMENTDATA");
 				
 				break;
 				
 			case IPLLeaderBoardType.HATTRICK:
 				
-				iplLeaderBoard = new HATTRICKLeaderBoard(GameManager.sp, "CRICKET",
+				iplLeaderBoard = new HATTRICKLeaderBoard(GameManager.sp, GameManager.DATABASE,
 				                                         "DailyIPLWinner");
 				break;
 				
 			case IPLLeaderBoardType.T20SEASONWINNER:
-				iplLeaderBoard = new T20SEASONWINNER(GameManager.sp, "CRICKET",
+				iplLeaderBoard = new T20SEASONWINNER(GameManager.sp, GameManager.DATABASE,
 				                                     "IPLTOURNAMENTDATA");
 				break;
 				
