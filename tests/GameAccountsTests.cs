@@ -417,7 +417,8 @@ public class GameAccountsTests
 			LeaderBoardManager.myCurrentLeaderBoard(GameManager.sp, DB, PLAYERS);
 			Assert.True(game.RunUntil(() => LeaderBoardManager.playerdatalist.Count == 10));
 			Assert.Equal(new[] { "stale", "p11", "p10", "p9", "p8", "p7", "p6", "p5", "p4", "p3" }, LeaderBoardManager.playerdatalist.Select(p => p.id));
-			// Mono's first proxied HTTPS request after other tests can take several seconds of real time to leave.
+			// The picture requests (a real host name, through the proxy) sometimes take seconds of real time to
+			// reach it: up to 8 s was seen after the Torlara tests, all of them held and released together.
 			Assert.True(game.RunUntil(() => proxy.Requests.Any(r => r.Contains("graph.facebook.com")), 30));
 		} finally {
 			proxy.Stop();
